@@ -1,0 +1,257 @@
+using System;
+using System.Runtime.InteropServices;
+using AOT;
+using VelneDor.Api;
+using VelneDor.Common;
+using UnityEngine;
+
+namespace VelneDor.Platforms.iOS
+{
+    /// <summary>
+    /// Wraps one native embedded ad view. It works the same way as the full-screen client, with
+    /// position and hide added.
+    /// </summary>
+    public class MixViewClient : IMixViewClient {
+        private IntPtr mMixViewAdPtr;
+        private IntPtr mMixViewClientPtr;
+
+        private LineItemFilter mLineItemFilter;
+
+        /// <summary>
+        /// Assigning releases the native object held before, so replacing or clearing the pointer
+        /// never keeps the old one.
+        /// </summary>
+        private IntPtr MixViewAdPtr {
+            get => mMixViewAdPtr;
+            set {
+                Externs.TELRETIXRelease(mMixViewAdPtr);
+                mMixViewAdPtr = value;
+            }
+        }
+
+        public MixViewClient(string adUnitId) {
+            // The handle keeps this client reachable and is the context native code returns in
+            // each callback.
+            mMixViewClientPtr = (IntPtr) GCHandle.Alloc(this);
+            MixViewAdPtr = Externs.TELRETIXCreateMixViewAd(mMixViewClientPtr, adUnitId);
+            // The callbacks are set straight after creation so no notice is missed.
+            Externs.TELRETIXSetMixViewAdCallbacks(MixViewAdPtr, MixViewAdDidReceiveAdCallback, MixViewAdDidFailToReceiveAdWithErrorCallback,
+                MixViewAdWillPresentScreenCallback, MixViewAdDidDismissScreenCallback, MixViewAdWillLeaveApplicationCallback);
+        }
+
+        /// <summary>
+        /// The finalizer runs only after the GCHandle that roots this object has been freed.
+        /// </summary>
+        ~MixViewClient() {
+            Dispose();
+        }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdShown;
+        public event EventHandler<EventArgs> OnAdClicked;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public void SetPosition(AdPosition position) {
+            Externs.TELRETIXSetMixViewAdPosition(MixViewAdPtr, (int)position);
+        }
+
+        /// <summary>
+        /// Places the view at absolute coordinates, as opposed to the anchored forms.
+        /// </summary>
+        public void SetPosition(int x, int y) {
+            Externs.TELRETIXSetMixViewAdPositionWithPos(MixViewAdPtr, x, y);
+        }
+
+        /// <summary>
+        /// Anchors the view to a preset position, then shifts it by the offsets.
+        /// </summary>
+        public void SetPositionRelative(AdPosition position, int offsetX, int offsetY) {
+            Externs.TELRETIXSetMixViewAdPositionRelative(MixViewAdPtr, (int)position, offsetX, offsetY);
+        }
+
+        public void SetBannerAdSize(BannerAdSize adSize) {
+            Externs.TELRETIXSetMixViewAdBannerAdSize(MixViewAdPtr, (int)adSize);
+        }
+
+        /// <summary>
+        /// 设置模板广告的大小。
+        /// </summary>
+        public void SetExpressAdSize(float width, float height) {
+            Externs.TELRETIXSetMixViewAdExpressAdSize(MixViewAdPtr, width, height);
+        }
+
+        /// <summary>
+        /// 设置是否静音播放
+        /// </summary>
+        public void SetMuted(bool muted) {
+            Externs.TELRETIXSetMixViewAdMuted(MixViewAdPtr, muted);
+        }
+
+        /// <summary>
+        /// 设置原生广告的布局
+        /// </summary>
+        public void SetNativeAdLayout(NativeAdLayout layout) {
+            if (layout != null) {
+                IntPtr layoutPtr = Utils.ToUnityNativeAdLayout(layout);
+                Externs.TELRETIXSetMixViewAdLayout(MixViewAdPtr, layoutPtr);
+            }
+        }
+
+        /// <summary>
+        /// 设置请求广告时的网络配置
+        /// </summary>
+        /// <param name="networkConfigs">网络配置</param>
+        public void SetNetworkConfigs(NetworkConfigs networkConfigs) {
+            Externs.TELRETIXSetMixViewAdNetworkConfigs(MixViewAdPtr, Utils.ToNetworkConfigs(networkConfigs));
+        }
+
+        /// <summary>
+        /// 用来请求广告期间过滤下发的广告物料
+        /// </summary>
+        public void SetLineItemFilter(LineItemFilter filter) {
+            // A null filter is ignored, so a filter already set stays in place.
+            if (filter != null) {
+                mLineItemFilter = filter;
+                Externs.TELRETIXSetMixViewAdLineItemFilterCallback(MixViewAdPtr, LineItemFilterCallback);
+            }
+        }
+
+        /// <summary>
+        /// On iOS the size comes from the banner or express size setters; these width and height
+        /// setters do nothing.
+        /// </summary>
+        public void SetWidth(int widthPx) {
+            //Not implement
+        }
+
+        public void SetHeight(int heightPx) {
+            //Not implement
+        }
+
+        public void SetAndroidWidth(float widthDp) {
+            //Not implement
+        }
+
+        public void SetAndroidHeight(float heightDp) {
+            //Not implement
+        }
+
+        public void LoadAd() {
+            Externs.TELRETIXLoadMixViewAd(MixViewAdPtr);
+        }
+
+        public bool IsReady() {
+            return Externs.TELRETIXIsMixViewAdReady(MixViewAdPtr);
+        }
+
+        public LineItem GetReadyLineItem() {
+            // Wraps the native result directly, with no check for a zero pointer.
+            return new LineItem(new LineItemClient(Externs.TELRETIXGetMixViewAdReadyLineItem(MixViewAdPtr)));
+        }
+
+        public void Show() {
+            Externs.TELRETIXShowMixView(MixViewAdPtr);
+        }
+
+        public void Show(string sceneId) {
+            Externs.TELRETIXShowMixViewWithSceneId(MixViewAdPtr, sceneId);
+        }
+
+        /// <summary>
+        /// Hides the view without destroying it, so Show can display it again.
+        /// </summary>
+        public void Hide() {
+            Externs.TELRETIXHideMixViewAd(this.MixViewAdPtr);
+        }
+
+        /// <summary>
+        /// Destroys the native view first, then the setter releases and clears the pointer.
+        /// </summary>
+        public void Destroy() {
+            Externs.TELRETIXDestroyMixViewAd(MixViewAdPtr);
+            MixViewAdPtr = IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// After the handle is freed, any callback still on its way cannot find this client.
+        /// </summary>
+        public void Dispose() {
+            Destroy();
+            ((GCHandle) mMixViewClientPtr).Free();
+        }
+
+        /// <summary>
+        /// Mono AOT needs this attribute for a static method to be callable from native code.
+        /// </summary>
+        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidReceiveAdCallback))]
+        private static void MixViewAdDidReceiveAdCallback(IntPtr mixViewClient) {
+            MixViewClient client = IntPtrToMixViewClient(mixViewClient);
+            if (client.OnAdLoaded != null) {
+                client.OnAdLoaded(client, EventArgs.Empty);
+            }
+        }
+
+        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidFailToReceiveAdWithErrorCallback))]
+        private static void MixViewAdDidFailToReceiveAdWithErrorCallback(IntPtr mixViewClient, int errorCode, string errorMessage) {
+            MixViewClient client = IntPtrToMixViewClient(mixViewClient);
+            if (client.OnAdFailedToLoad != null) {
+                var args = new AdFailedToLoadEventArgs() {
+                    AdError = new AdError(new AdErrorClient(errorCode, errorMessage))
+                };
+                client.OnAdFailedToLoad(client, args);
+            }
+        }
+
+        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdWillPresentScreenCallback))]
+        private static void MixViewAdWillPresentScreenCallback(IntPtr mixViewClient) {
+            MixViewClient client = IntPtrToMixViewClient(mixViewClient);
+            if (client.OnAdShown != null) {
+                client.OnAdShown(client, EventArgs.Empty);
+            }
+        }
+
+        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidDismissScreenCallback))]
+        private static void MixViewAdDidDismissScreenCallback(IntPtr mixViewClient) {
+            MixViewClient client = IntPtrToMixViewClient(mixViewClient);
+            if (client.OnAdClosed != null) {
+                client.OnAdClosed(client, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Leaving the application is reported as a click.
+        /// </summary>
+        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdWillLeaveApplicationCallback))]
+        private static void MixViewAdWillLeaveApplicationCallback(IntPtr mixViewClient) {
+            MixViewClient client = IntPtrToMixViewClient(mixViewClient);
+            if (client.OnAdClicked != null) {
+                client.OnAdClicked(client, EventArgs.Empty);
+            }
+        }
+
+        [MonoPInvokeCallback(typeof(TELRETIXAdLineItemFilterCallback))]
+        private static bool LineItemFilterCallback(IntPtr mixViewClient, IntPtr lineItem) {
+            return IntPtrToMixViewClient(mixViewClient).mLineItemFilter.Accept(new LineItem(new LineItemClient(lineItem)));
+        }
+
+        /// <summary>
+        /// Gives null if the handle does not point to a MixViewClient.
+        /// </summary>
+        private static MixViewClient IntPtrToMixViewClient(IntPtr mixViewClient) {
+            return GCHandle.FromIntPtr(mixViewClient).Target as MixViewClient;
+        }
+
+        internal delegate bool TELRETIXAdLineItemFilterCallback(IntPtr mixViewAdClient, IntPtr lineItem);
+
+        internal delegate void TELRETIXMixViewAdDidDismissScreenCallback(IntPtr mixViewAdClient);
+
+        internal delegate void TELRETIXMixViewAdDidFailToReceiveAdWithErrorCallback(IntPtr mixViewAdClient, int errorCode, string errorMessage);
+
+        internal delegate void TELRETIXMixViewAdDidReceiveAdCallback(IntPtr mixViewAdClient);
+
+        internal delegate void TELRETIXMixViewAdWillLeaveApplicationCallback(IntPtr mixViewAdClient);
+
+        internal delegate void TELRETIXMixViewAdWillPresentScreenCallback(IntPtr mixViewAdClient);
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using VelneDor.Common;
+
+namespace VelneDor.Platforms.iOS
+{
+    /// <summary>
+    /// Reads the fields of a native segment through its pointer on each call; nothing is cached.
+    /// </summary>
+    public class SegmentClient : ISegmentClient
+    {
+        public SegmentClient(IntPtr segment)
+        {
+            mSegment = segment;
+        }
+
+        public string GetId()
+        {
+            return Externs.TELRETIXGetSegmentId(mSegment);
+        }
+
+        public int GetPriority()
+        {
+            return Externs.TELRETIXGetSegmentPriority(mSegment);
+        }
+
+        public string GetChannel()
+        {
+            return Externs.TELRETIXGetSegmentChannel(mSegment);
+        }
+
+        public string GetCondition()
+        {
+            return Externs.TELRETIXGetSegmentCondition(mSegment);
+        }
+
+        /// <summary>
+        /// This pointer is never released here, so it must stay valid for as long as this client is
+        /// used.
+        /// </summary>
+        private IntPtr mSegment;
+    }
+}
