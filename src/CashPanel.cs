@@ -61,12 +61,12 @@ public class CashPanel : MonoBehaviour
 
     void Update()
     {
-        // The timer runs only while clickCount is above zero. Once curTime reaches maxClick (5)
+        // The timer runs only while clickCount is above zero. Once curTime reaches maxTime (2)
         // seconds, both counters reset.
         if (clickCount > 0)
         {
             curTime += Time.deltaTime;
-            if (curTime >= maxClick)
+            if (curTime >= maxTime)
             {
                 curTime = 0;
                 clickCount = 0;
@@ -74,5 +74,14 @@ public class CashPanel : MonoBehaviour
         }
     }
 
-    void OnCheatClick() { }
+    // maxClick (5) taps within maxTime (2) seconds open the cheat window.
+    void OnCheatClick()
+    {
+        if (++clickCount >= maxClick)
+        {
+            curTime = 0;
+            clickCount = 0;
+            WindowMgr.Instance.OpenWindow<CheatWindow>();
+        }
+    }
 }

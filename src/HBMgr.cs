@@ -182,7 +182,7 @@ public class HBMgr : SingletonMonoBehavior<HBMgr>
         for (int i = 0; i < stageItems.Count; i++)
         {
             WithdrawStatus status = WithdrawStatus.WITHDRAW_STATUS_NO;
-            // If TryParse fails, status becomes the enum default rather than staying
+            // If TryParse fails, status becomes the enum default, which is
             // WITHDRAW_STATUS_NO.
             Enum.TryParse(stageItems[i].Status, true, out status);
             // The first stage in list order that is not yet withdrawn becomes current. If none

@@ -87,7 +87,7 @@ public class RewardWindow : BaseWindowWrapper<RewardWindow>
         switch (rewardType) {
             case RewardWinType.Offline:
             case RewardWinType.ItemsComplete:
-                Singleton<CurrencyMgr>.Instance.AddGold(reward, true);
+                Singleton<CurrencyMgr>.Instance.AddGold(reward * mul, true);
                 break;
         }
 
@@ -97,8 +97,8 @@ public class RewardWindow : BaseWindowWrapper<RewardWindow>
 
     public virtual void RefreshUI()
     {
-        // reward is recomputed on every open. Collect pays this stored value, so what is shown
-        // matches what is paid as long as rewardType is not changed in between.
+        // reward is recomputed on every open. Collect pays this stored value times mul, so what is
+        // shown matches what is paid as long as rewardType is not changed in between.
         reward = GetReward(); ;
         txtBaseReward.text = AcNumMgr.ACNum(reward);
         // The ad button shows triple the base, e.g. a base of 1200 shows 3600.

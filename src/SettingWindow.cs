@@ -97,13 +97,13 @@ public class SettingWindow : BaseWindowWrapper<SettingWindow>
     void OnUserAgreementClick()
     {
         SingletonMonoBehavior<SoundMgr>.Instance.PlaySound("click");
-        SingletonMonoBehavior<ModooPlayMgr>.Instance.OpenUserAgreement();
+        Singleton<SelsaLiaMgr>.Instance.OpenUserAgreement();
     }
 
     void OnPrivacyPolicyClick()
     {
         SingletonMonoBehavior<SoundMgr>.Instance.PlaySound("click");
-        SingletonMonoBehavior<ModooPlayMgr>.Instance.OpenPrivacyPolicy();
+        Singleton<SelsaLiaMgr>.Instance.OpenPrivacyPolicy();
     }
 
     void OnRealNameClick()

@@ -24,7 +24,7 @@ namespace VelneDor.Platforms.iOS
         private IntPtr MixFullScreenAdPtr {
             get => mMixFullScreenAdPtr;
             set {
-                Externs.TELRETIXRelease(mMixFullScreenAdPtr);
+                Externs.TXADRelease(mMixFullScreenAdPtr);
                 mMixFullScreenAdPtr = value;
             }
         }
@@ -36,10 +36,10 @@ namespace VelneDor.Platforms.iOS
             mMixFullScreenClientPtr = (IntPtr) GCHandle.Alloc(this);
             // The handle must exist before creation because it is the context the native ad stores
             // for callbacks.
-            MixFullScreenAdPtr = Externs.TELRETIXCreateMixFullScreenAd(mMixFullScreenClientPtr, adUnitId);
+            MixFullScreenAdPtr = Externs.TXADCreateMixFullScreenAd(mMixFullScreenClientPtr, adUnitId);
             // Callbacks are set right after creation so no load, show or error notice can arrive
             // before they are in place.
-            Externs.TELRETIXSetMixFullScreenAdCallbacks(MixFullScreenAdPtr,
+            Externs.TXADSetMixFullScreenAdCallbacks(MixFullScreenAdPtr,
                 MixFullScreenDidReceiveAdCallback,
                 MixFullScreenDidFailToReceiveAdWithErrorCallback,
                 MixFullScreenWillPresentScreenCallback,
@@ -63,7 +63,7 @@ namespace VelneDor.Platforms.iOS
 
 
         public void SetBannerAdSize(BannerAdSize adSize) {
-            Externs.TELRETIXSetMixFullScreenAdBannerAdSize(MixFullScreenAdPtr, (int)adSize);
+            Externs.TXADSetMixFullScreenAdBannerAdSize(MixFullScreenAdPtr, (int)adSize);
         }
 
         /// <summary>
@@ -72,20 +72,20 @@ namespace VelneDor.Platforms.iOS
         public void SetNativeAdLayout(NativeAdLayout layout) {
             if (layout != null) {
                 IntPtr layoutPtr = Utils.ToUnityNativeAdLayout(layout);
-                Externs.TELRETIXSetMixFullScreenAdLayout(MixFullScreenAdPtr, layoutPtr);
+                Externs.TXADSetMixFullScreenAdLayout(MixFullScreenAdPtr, layoutPtr);
             }
         }
 
         public void SetExpressAdSize(float width, float height) {
-            Externs.TELRETIXSetMixFullScreenAdExpressAdSize(MixFullScreenAdPtr, width, height);
+            Externs.TXADSetMixFullScreenAdExpressAdSize(MixFullScreenAdPtr, width, height);
         }
 
         public void SetMuted(bool muted) {
-            Externs.TELRETIXSetMixFullScreenAdMuted(MixFullScreenAdPtr, muted);
+            Externs.TXADSetMixFullScreenAdMuted(MixFullScreenAdPtr, muted);
         }
 
         public void SetNetworkConfigs(NetworkConfigs networkConfigs) {
-            Externs.TELRETIXSetMixFullScreenAdNetworkConfigs(MixFullScreenAdPtr, Utils.ToNetworkConfigs(networkConfigs));
+            Externs.TXADSetMixFullScreenAdNetworkConfigs(MixFullScreenAdPtr, Utils.ToNetworkConfigs(networkConfigs));
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace VelneDor.Platforms.iOS
                 mLineItemFilter = filter;
                 // The filter object is stored on the C# side; the native side receives only the
                 // static callback and calls back with this client's handle.
-                Externs.TELRETIXSetMixFullScreenAdLineItemFilterCallback(MixFullScreenAdPtr, LineItemFilterCallback);
+                Externs.TXADSetMixFullScreenAdLineItemFilterCallback(MixFullScreenAdPtr, LineItemFilterCallback);
             }
         }
 
@@ -108,11 +108,11 @@ namespace VelneDor.Platforms.iOS
         }
 
         public void LoadAd() {
-            Externs.TELRETIXLoadMixFullScreenAd(MixFullScreenAdPtr);
+            Externs.TXADLoadMixFullScreenAd(MixFullScreenAdPtr);
         }
 
         public bool IsReady() {
-            return Externs.TELRETIXIsMixFullScreenAdReady(MixFullScreenAdPtr);
+            return Externs.TXADIsMixFullScreenAdReady(MixFullScreenAdPtr);
         }
 
         /// <summary>
@@ -120,15 +120,15 @@ namespace VelneDor.Platforms.iOS
         /// ready.
         /// </summary>
         public LineItem GetReadyLineItem() {
-            return new LineItem(new LineItemClient(Externs.TELRETIXGetMixFullScreenAdReadyLineItem(MixFullScreenAdPtr)));
+            return new LineItem(new LineItemClient(Externs.TXADGetMixFullScreenAdReadyLineItem(MixFullScreenAdPtr)));
         }
 
         public void Show() {
-            Externs.TELRETIXShowMixFullScreenAd(MixFullScreenAdPtr);
+            Externs.TXADShowMixFullScreenAd(MixFullScreenAdPtr);
         }
 
         public void Show(string sceneId) {
-            Externs.TELRETIXShowMixFullScreenAdWithSceneId(MixFullScreenAdPtr, sceneId);
+            Externs.TXADShowMixFullScreenAdWithSceneId(MixFullScreenAdPtr, sceneId);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace VelneDor.Platforms.iOS
         /// later calls pass IntPtr.Zero.
         /// </summary>
         public void Destroy() {
-            Externs.TELRETIXDestroyMixFullScreenAd(MixFullScreenAdPtr);
+            Externs.TXADDestroyMixFullScreenAd(MixFullScreenAdPtr);
             MixFullScreenAdPtr = IntPtr.Zero;
         }
 
@@ -153,7 +153,7 @@ namespace VelneDor.Platforms.iOS
         /// Mono AOT needs this attribute to build a native-callable entry for a static method;
         /// instance methods cannot be passed this way on iOS.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXMixFullScreenAdDidReceiveAdCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixFullScreenAdDidReceiveAdCallback))]
         private static void MixFullScreenDidReceiveAdCallback(IntPtr mixFullScreenClient) {
             MixFullScreenClient client = IntPtrToMixFullScreenClient(mixFullScreenClient);
             if (client.OnAdLoaded != null) {
@@ -161,7 +161,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixFullScreenAdDidFailToReceiveAdWithErrorCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixFullScreenAdDidFailToReceiveAdWithErrorCallback))]
         private static void MixFullScreenDidFailToReceiveAdWithErrorCallback(IntPtr mixFullScreenClient,
             int errorCode, string errorMessage) {
             MixFullScreenClient client = IntPtrToMixFullScreenClient(mixFullScreenClient);
@@ -173,7 +173,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixFullScreenAdWillPresentScreenCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixFullScreenAdWillPresentScreenCallback))]
         private static void MixFullScreenWillPresentScreenCallback(IntPtr mixFullScreenClient) {
             MixFullScreenClient client = IntPtrToMixFullScreenClient(mixFullScreenClient);
             if (client.OnAdShown != null) {
@@ -181,7 +181,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixFullScreenAdDidDismissScreenCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixFullScreenAdDidDismissScreenCallback))]
         private static void MixFullScreenDidDismissScreenCallback(IntPtr mixFullScreenClient) {
             MixFullScreenClient client = IntPtrToMixFullScreenClient(mixFullScreenClient);
             if (client.OnAdClosed != null) {
@@ -192,7 +192,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Leaving the application is reported as a click.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXMixFullScreenAdWillLeaveApplicationCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixFullScreenAdWillLeaveApplicationCallback))]
         private static void MixFullScreenWillLeaveApplicationCallback(IntPtr mixFullScreenClient) {
             MixFullScreenClient client = IntPtrToMixFullScreenClient(mixFullScreenClient);
             if (client.OnAdClicked != null) {
@@ -204,7 +204,7 @@ namespace VelneDor.Platforms.iOS
         /// Asks the stored filter whether the line item offered by the native side may be used; the
         /// result goes straight back to native code.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXAdLineItemFilterCallback))]
+        [MonoPInvokeCallback(typeof(TXADAdLineItemFilterCallback))]
         private static bool LineItemFilterCallback(IntPtr mixFullScreenClient, IntPtr lineItem) {
             return IntPtrToMixFullScreenClient(mixFullScreenClient).mLineItemFilter.Accept(new LineItem(new LineItemClient(lineItem)));
         }
@@ -221,17 +221,17 @@ namespace VelneDor.Platforms.iOS
         /// These delegate signatures must match what the native library calls, parameter for
         /// parameter.
         /// </summary>
-        internal delegate bool TELRETIXAdLineItemFilterCallback(IntPtr mixFullScreenClient, IntPtr lineItem);
+        internal delegate bool TXADAdLineItemFilterCallback(IntPtr mixFullScreenClient, IntPtr lineItem);
 
-        internal delegate void TELRETIXMixFullScreenAdDidDismissScreenCallback(IntPtr mixFullScreenClient);
+        internal delegate void TXADMixFullScreenAdDidDismissScreenCallback(IntPtr mixFullScreenClient);
 
-        internal delegate void TELRETIXMixFullScreenAdDidFailToReceiveAdWithErrorCallback(IntPtr mixFullScreenClient,
+        internal delegate void TXADMixFullScreenAdDidFailToReceiveAdWithErrorCallback(IntPtr mixFullScreenClient,
             int errorCode, string errorMessage);
 
-        internal delegate void TELRETIXMixFullScreenAdDidReceiveAdCallback(IntPtr mixFullScreenClient);
+        internal delegate void TXADMixFullScreenAdDidReceiveAdCallback(IntPtr mixFullScreenClient);
 
-        internal delegate void TELRETIXMixFullScreenAdWillLeaveApplicationCallback(IntPtr mixFullScreenClient);
+        internal delegate void TXADMixFullScreenAdWillLeaveApplicationCallback(IntPtr mixFullScreenClient);
 
-        internal delegate void TELRETIXMixFullScreenAdWillPresentScreenCallback(IntPtr mixFullScreenClient);
+        internal delegate void TXADMixFullScreenAdWillPresentScreenCallback(IntPtr mixFullScreenClient);
     }
 }

@@ -24,7 +24,7 @@ namespace VelneDor.Platforms.iOS
         private IntPtr MixViewAdPtr {
             get => mMixViewAdPtr;
             set {
-                Externs.TELRETIXRelease(mMixViewAdPtr);
+                Externs.TXADRelease(mMixViewAdPtr);
                 mMixViewAdPtr = value;
             }
         }
@@ -33,9 +33,9 @@ namespace VelneDor.Platforms.iOS
             // The handle keeps this client reachable and is the context native code returns in
             // each callback.
             mMixViewClientPtr = (IntPtr) GCHandle.Alloc(this);
-            MixViewAdPtr = Externs.TELRETIXCreateMixViewAd(mMixViewClientPtr, adUnitId);
+            MixViewAdPtr = Externs.TXADCreateMixViewAd(mMixViewClientPtr, adUnitId);
             // The callbacks are set straight after creation so no notice is missed.
-            Externs.TELRETIXSetMixViewAdCallbacks(MixViewAdPtr, MixViewAdDidReceiveAdCallback, MixViewAdDidFailToReceiveAdWithErrorCallback,
+            Externs.TXADSetMixViewAdCallbacks(MixViewAdPtr, MixViewAdDidReceiveAdCallback, MixViewAdDidFailToReceiveAdWithErrorCallback,
                 MixViewAdWillPresentScreenCallback, MixViewAdDidDismissScreenCallback, MixViewAdWillLeaveApplicationCallback);
         }
 
@@ -53,39 +53,39 @@ namespace VelneDor.Platforms.iOS
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public void SetPosition(AdPosition position) {
-            Externs.TELRETIXSetMixViewAdPosition(MixViewAdPtr, (int)position);
+            Externs.TXADSetMixViewAdPosition(MixViewAdPtr, (int)position);
         }
 
         /// <summary>
         /// Places the view at absolute coordinates, as opposed to the anchored forms.
         /// </summary>
         public void SetPosition(int x, int y) {
-            Externs.TELRETIXSetMixViewAdPositionWithPos(MixViewAdPtr, x, y);
+            Externs.TXADSetMixViewAdPositionWithPos(MixViewAdPtr, x, y);
         }
 
         /// <summary>
         /// Anchors the view to a preset position, then shifts it by the offsets.
         /// </summary>
         public void SetPositionRelative(AdPosition position, int offsetX, int offsetY) {
-            Externs.TELRETIXSetMixViewAdPositionRelative(MixViewAdPtr, (int)position, offsetX, offsetY);
+            Externs.TXADSetMixViewAdPositionRelative(MixViewAdPtr, (int)position, offsetX, offsetY);
         }
 
         public void SetBannerAdSize(BannerAdSize adSize) {
-            Externs.TELRETIXSetMixViewAdBannerAdSize(MixViewAdPtr, (int)adSize);
+            Externs.TXADSetMixViewAdBannerAdSize(MixViewAdPtr, (int)adSize);
         }
 
         /// <summary>
         /// 设置模板广告的大小。
         /// </summary>
         public void SetExpressAdSize(float width, float height) {
-            Externs.TELRETIXSetMixViewAdExpressAdSize(MixViewAdPtr, width, height);
+            Externs.TXADSetMixViewAdExpressAdSize(MixViewAdPtr, width, height);
         }
 
         /// <summary>
         /// 设置是否静音播放
         /// </summary>
         public void SetMuted(bool muted) {
-            Externs.TELRETIXSetMixViewAdMuted(MixViewAdPtr, muted);
+            Externs.TXADSetMixViewAdMuted(MixViewAdPtr, muted);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace VelneDor.Platforms.iOS
         public void SetNativeAdLayout(NativeAdLayout layout) {
             if (layout != null) {
                 IntPtr layoutPtr = Utils.ToUnityNativeAdLayout(layout);
-                Externs.TELRETIXSetMixViewAdLayout(MixViewAdPtr, layoutPtr);
+                Externs.TXADSetMixViewAdLayout(MixViewAdPtr, layoutPtr);
             }
         }
 
@@ -103,7 +103,7 @@ namespace VelneDor.Platforms.iOS
         /// </summary>
         /// <param name="networkConfigs">网络配置</param>
         public void SetNetworkConfigs(NetworkConfigs networkConfigs) {
-            Externs.TELRETIXSetMixViewAdNetworkConfigs(MixViewAdPtr, Utils.ToNetworkConfigs(networkConfigs));
+            Externs.TXADSetMixViewAdNetworkConfigs(MixViewAdPtr, Utils.ToNetworkConfigs(networkConfigs));
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace VelneDor.Platforms.iOS
             // A null filter is ignored, so a filter already set stays in place.
             if (filter != null) {
                 mLineItemFilter = filter;
-                Externs.TELRETIXSetMixViewAdLineItemFilterCallback(MixViewAdPtr, LineItemFilterCallback);
+                Externs.TXADSetMixViewAdLineItemFilterCallback(MixViewAdPtr, LineItemFilterCallback);
             }
         }
 
@@ -138,38 +138,38 @@ namespace VelneDor.Platforms.iOS
         }
 
         public void LoadAd() {
-            Externs.TELRETIXLoadMixViewAd(MixViewAdPtr);
+            Externs.TXADLoadMixViewAd(MixViewAdPtr);
         }
 
         public bool IsReady() {
-            return Externs.TELRETIXIsMixViewAdReady(MixViewAdPtr);
+            return Externs.TXADIsMixViewAdReady(MixViewAdPtr);
         }
 
         public LineItem GetReadyLineItem() {
             // Wraps the native result directly, with no check for a zero pointer.
-            return new LineItem(new LineItemClient(Externs.TELRETIXGetMixViewAdReadyLineItem(MixViewAdPtr)));
+            return new LineItem(new LineItemClient(Externs.TXADGetMixViewAdReadyLineItem(MixViewAdPtr)));
         }
 
         public void Show() {
-            Externs.TELRETIXShowMixView(MixViewAdPtr);
+            Externs.TXADShowMixView(MixViewAdPtr);
         }
 
         public void Show(string sceneId) {
-            Externs.TELRETIXShowMixViewWithSceneId(MixViewAdPtr, sceneId);
+            Externs.TXADShowMixViewWithSceneId(MixViewAdPtr, sceneId);
         }
 
         /// <summary>
         /// Hides the view without destroying it, so Show can display it again.
         /// </summary>
         public void Hide() {
-            Externs.TELRETIXHideMixViewAd(this.MixViewAdPtr);
+            Externs.TXADHideMixViewAd(this.MixViewAdPtr);
         }
 
         /// <summary>
         /// Destroys the native view first, then the setter releases and clears the pointer.
         /// </summary>
         public void Destroy() {
-            Externs.TELRETIXDestroyMixViewAd(MixViewAdPtr);
+            Externs.TXADDestroyMixViewAd(MixViewAdPtr);
             MixViewAdPtr = IntPtr.Zero;
         }
 
@@ -184,7 +184,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Mono AOT needs this attribute for a static method to be callable from native code.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidReceiveAdCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixViewAdDidReceiveAdCallback))]
         private static void MixViewAdDidReceiveAdCallback(IntPtr mixViewClient) {
             MixViewClient client = IntPtrToMixViewClient(mixViewClient);
             if (client.OnAdLoaded != null) {
@@ -192,7 +192,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidFailToReceiveAdWithErrorCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixViewAdDidFailToReceiveAdWithErrorCallback))]
         private static void MixViewAdDidFailToReceiveAdWithErrorCallback(IntPtr mixViewClient, int errorCode, string errorMessage) {
             MixViewClient client = IntPtrToMixViewClient(mixViewClient);
             if (client.OnAdFailedToLoad != null) {
@@ -203,7 +203,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdWillPresentScreenCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixViewAdWillPresentScreenCallback))]
         private static void MixViewAdWillPresentScreenCallback(IntPtr mixViewClient) {
             MixViewClient client = IntPtrToMixViewClient(mixViewClient);
             if (client.OnAdShown != null) {
@@ -211,7 +211,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdDidDismissScreenCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixViewAdDidDismissScreenCallback))]
         private static void MixViewAdDidDismissScreenCallback(IntPtr mixViewClient) {
             MixViewClient client = IntPtrToMixViewClient(mixViewClient);
             if (client.OnAdClosed != null) {
@@ -222,7 +222,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Leaving the application is reported as a click.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXMixViewAdWillLeaveApplicationCallback))]
+        [MonoPInvokeCallback(typeof(TXADMixViewAdWillLeaveApplicationCallback))]
         private static void MixViewAdWillLeaveApplicationCallback(IntPtr mixViewClient) {
             MixViewClient client = IntPtrToMixViewClient(mixViewClient);
             if (client.OnAdClicked != null) {
@@ -230,7 +230,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXAdLineItemFilterCallback))]
+        [MonoPInvokeCallback(typeof(TXADAdLineItemFilterCallback))]
         private static bool LineItemFilterCallback(IntPtr mixViewClient, IntPtr lineItem) {
             return IntPtrToMixViewClient(mixViewClient).mLineItemFilter.Accept(new LineItem(new LineItemClient(lineItem)));
         }
@@ -242,16 +242,16 @@ namespace VelneDor.Platforms.iOS
             return GCHandle.FromIntPtr(mixViewClient).Target as MixViewClient;
         }
 
-        internal delegate bool TELRETIXAdLineItemFilterCallback(IntPtr mixViewAdClient, IntPtr lineItem);
+        internal delegate bool TXADAdLineItemFilterCallback(IntPtr mixViewAdClient, IntPtr lineItem);
 
-        internal delegate void TELRETIXMixViewAdDidDismissScreenCallback(IntPtr mixViewAdClient);
+        internal delegate void TXADMixViewAdDidDismissScreenCallback(IntPtr mixViewAdClient);
 
-        internal delegate void TELRETIXMixViewAdDidFailToReceiveAdWithErrorCallback(IntPtr mixViewAdClient, int errorCode, string errorMessage);
+        internal delegate void TXADMixViewAdDidFailToReceiveAdWithErrorCallback(IntPtr mixViewAdClient, int errorCode, string errorMessage);
 
-        internal delegate void TELRETIXMixViewAdDidReceiveAdCallback(IntPtr mixViewAdClient);
+        internal delegate void TXADMixViewAdDidReceiveAdCallback(IntPtr mixViewAdClient);
 
-        internal delegate void TELRETIXMixViewAdWillLeaveApplicationCallback(IntPtr mixViewAdClient);
+        internal delegate void TXADMixViewAdWillLeaveApplicationCallback(IntPtr mixViewAdClient);
 
-        internal delegate void TELRETIXMixViewAdWillPresentScreenCallback(IntPtr mixViewAdClient);
+        internal delegate void TXADMixViewAdWillPresentScreenCallback(IntPtr mixViewAdClient);
     }
 }

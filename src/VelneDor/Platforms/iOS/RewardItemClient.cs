@@ -27,11 +27,11 @@ namespace VelneDor.Platforms.iOS
         }
 
         public string GetRewardType() {
-            return mRewardItem == IntPtr.Zero? mRewardType: Externs.TELRETIXGetRewardItemType(mRewardItem);
+            return mRewardItem == IntPtr.Zero? mRewardType: Externs.TXADGetRewardItemType(mRewardItem);
         }
 
         public int GetAmount() {
-            return mRewardItem == IntPtr.Zero? mAmount: Externs.TELRETIXGetRewardItemAmount(mRewardItem);
+            return mRewardItem == IntPtr.Zero? mAmount: Externs.TXADGetRewardItemAmount(mRewardItem);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace VelneDor.Platforms.iOS
         private IntPtr RewardedVideoAdPtr {
             get => mRewardedVideoAdPtr;
             set {
-                Externs.TELRETIXRelease(mRewardedVideoAdPtr);
+                Externs.TXADRelease(mRewardedVideoAdPtr);
                 mRewardedVideoAdPtr = value;
             }
         }
@@ -32,10 +32,10 @@ namespace VelneDor.Platforms.iOS
             // The handle keeps this client alive and is the context value native code sends back
             // in each callback.
             mRewardedVideoClientPtr = (IntPtr) GCHandle.Alloc(this);
-            RewardedVideoAdPtr = Externs.TELRETIXCreateRewardedVideoAd(mRewardedVideoClientPtr, placementName);
+            RewardedVideoAdPtr = Externs.TXADCreateRewardedVideoAd(mRewardedVideoClientPtr, placementName);
             // The order of these callbacks must match the parameter order of the native setter,
             // because all of them are bare delegates of similar shape.
-            Externs.TELRETIXSetRewardedVideoAdCallbacks(RewardedVideoAdPtr, RewardedVideoDidReceiveAdCallback,
+            Externs.TXADSetRewardedVideoAdCallbacks(RewardedVideoAdPtr, RewardedVideoDidReceiveAdCallback,
                 RewardedVideoDidOpenCallback, RewardedVideoWillLeaveApplicationCallback, RewardedVideoDidCloseCallback, RewardedVideoDidFailToReceiveAdWithErrorCallback,
                 RewardedVideoDidStartCallback, RewardedVideoDidCompleteCallback, RewardedVideoDidRewardCallback, RewardedVideoDidFailedToRewardCallback);
         }
@@ -58,11 +58,11 @@ namespace VelneDor.Platforms.iOS
         public event EventHandler<EventArgs>          OnRewardFailed;
 
         public void SetMuted(bool muted) {
-            Externs.TELRETIXSetRewardedVideoAdMuted(RewardedVideoAdPtr, muted);
+            Externs.TXADSetRewardedVideoAdMuted(RewardedVideoAdPtr, muted);
         }
 
         public void SetNetworkConfigs(NetworkConfigs networkConfigs) {
-            Externs.TELRETIXSetRewardedVideoAdNetworkConfigs(RewardedVideoAdPtr, Utils.ToNetworkConfigs(networkConfigs));
+            Externs.TXADSetRewardedVideoAdNetworkConfigs(RewardedVideoAdPtr, Utils.ToNetworkConfigs(networkConfigs));
         }
 
         /// <summary>
@@ -71,43 +71,43 @@ namespace VelneDor.Platforms.iOS
         public void SetLineItemFilter(LineItemFilter filter) {
             if (filter != null) {
                 mLineItemFilter = filter;
-                Externs.TELRETIXSetRewardedVideoAdLineItemFilterCallback(RewardedVideoAdPtr, LineItemFilterCallback);
+                Externs.TXADSetRewardedVideoAdLineItemFilterCallback(RewardedVideoAdPtr, LineItemFilterCallback);
             }
         }
 
         public void LoadAd() {
-            Externs.TELRETIXLoadRewardedVideoAd(RewardedVideoAdPtr);
+            Externs.TXADLoadRewardedVideoAd(RewardedVideoAdPtr);
         }
 
         public bool IsReady() {
-            return Externs.TELRETIXIsRewardedVideoAdReady(RewardedVideoAdPtr);
+            return Externs.TXADIsRewardedVideoAdReady(RewardedVideoAdPtr);
         }
 
         public LineItem GetReadyLineItem() {
             // Wraps the native pointer as returned, without checking for zero.
-            return new LineItem(new LineItemClient(Externs.TELRETIXGetRewardedVideoAdReadyLineItem(RewardedVideoAdPtr)));
+            return new LineItem(new LineItemClient(Externs.TXADGetRewardedVideoAdReadyLineItem(RewardedVideoAdPtr)));
         }
 
         /// <summary>
         /// The reward item reads its type and amount from native code each time it is asked.
         /// </summary>
         public RewardItem GetRewardItem() {
-            return new RewardItem(new RewardItemClient(Externs.TELRETIXGetRewardedVideoAdRewardItem(RewardedVideoAdPtr)));
+            return new RewardItem(new RewardItemClient(Externs.TXADGetRewardedVideoAdRewardItem(RewardedVideoAdPtr)));
         }
 
         public void Show() {
-            Externs.TELRETIXShowRewardedVideoAd(RewardedVideoAdPtr);
+            Externs.TXADShowRewardedVideoAd(RewardedVideoAdPtr);
         }
 
         public void Show(string sceneId) {
-            Externs.TELRETIXShowRewardedVideoAdWithSceneId(RewardedVideoAdPtr, sceneId);
+            Externs.TXADShowRewardedVideoAdWithSceneId(RewardedVideoAdPtr, sceneId);
         }
 
         /// <summary>
         /// The native destroy is called before the setter releases the pointer and sets it to zero.
         /// </summary>
         public void Destroy() {
-            Externs.TELRETIXDestroyRewardedVideoAd(RewardedVideoAdPtr);
+            Externs.TXADDestroyRewardedVideoAd(RewardedVideoAdPtr);
             RewardedVideoAdPtr = IntPtr.Zero;
         }
 
@@ -123,7 +123,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Mono AOT requires this attribute on static methods handed to native code.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidReceiveAdCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidReceiveAdCallback))]
         private static void RewardedVideoDidReceiveAdCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnAdLoaded != null) {
@@ -131,7 +131,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidOpenCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidOpenCallback))]
         private static void RewardedVideoDidOpenCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnAdShown != null) {
@@ -142,7 +142,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Leaving the application is reported as a click.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoWillLeaveApplicationCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoWillLeaveApplicationCallback))]
         private static void RewardedVideoWillLeaveApplicationCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnAdClicked != null) {
@@ -150,7 +150,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidCloseCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidCloseCallback))]
         private static void RewardedVideoDidCloseCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnAdClosed != null) {
@@ -158,7 +158,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidFailToReceiveAdWithErrorCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidFailToReceiveAdWithErrorCallback))]
         private static void RewardedVideoDidFailToReceiveAdWithErrorCallback(IntPtr rewardedVideoClient, int errorCode, string errorMessage) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnAdFailedToLoad != null) {
@@ -173,7 +173,7 @@ namespace VelneDor.Platforms.iOS
         /// Video start and completion are separate from shown and closed; they follow playback, not
         /// presentation.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidStartCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidStartCallback))]
         private static void RewardedVideoDidStartCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnVideoStarted != null) {
@@ -181,7 +181,7 @@ namespace VelneDor.Platforms.iOS
             }
         }
 
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidCompleteCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidCompleteCallback))]
         private static void RewardedVideoDidCompleteCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnVideoCompleted != null) {
@@ -193,7 +193,7 @@ namespace VelneDor.Platforms.iOS
         /// The reward values come as plain arguments here, so the item holds copies and needs no
         /// native pointer.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidRewardCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidRewardCallback))]
         private static void RewardedVideoDidRewardCallback(IntPtr rewardedVideoClient, string rewardType, int rewardAmount) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnRewarded != null) {
@@ -207,7 +207,7 @@ namespace VelneDor.Platforms.iOS
         /// <summary>
         /// Raised when the native side reports that no reward was granted.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXRewardVideoDidFailedToRewardCallback))]
+        [MonoPInvokeCallback(typeof(TXADRewardVideoDidFailedToRewardCallback))]
         private static void RewardedVideoDidFailedToRewardCallback(IntPtr rewardedVideoClient) {
             RewardedVideoClient client = IntPtrToRewardedVideoClient(rewardedVideoClient);
             if (client.OnRewardFailed != null) {
@@ -219,7 +219,7 @@ namespace VelneDor.Platforms.iOS
         /// Passes each line item offered during loading to the stored filter; the result goes
         /// straight back to native code.
         /// </summary>
-        [MonoPInvokeCallback(typeof(TELRETIXAdLineItemFilterCallback))]
+        [MonoPInvokeCallback(typeof(TXADAdLineItemFilterCallback))]
         private static bool LineItemFilterCallback(IntPtr rewardedVideoClient, IntPtr lineItem) {
             return IntPtrToRewardedVideoClient(rewardedVideoClient).mLineItemFilter.Accept(new LineItem(new LineItemClient(lineItem)));
         }
@@ -231,27 +231,27 @@ namespace VelneDor.Platforms.iOS
             return GCHandle.FromIntPtr(rewardedVideoClient).Target as RewardedVideoClient;
         }
 
-        internal delegate bool TELRETIXAdLineItemFilterCallback(IntPtr rewardedVideoClient, IntPtr lineItem);
+        internal delegate bool TXADAdLineItemFilterCallback(IntPtr rewardedVideoClient, IntPtr lineItem);
 
-        internal delegate void TELRETIXRewardVideoDidCloseCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidCloseCallback(IntPtr rewardedVideoClient);
 
-        internal delegate void TELRETIXRewardVideoDidCompleteCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidCompleteCallback(IntPtr rewardedVideoClient);
 
-        internal delegate void TELRETIXRewardVideoDidFailToReceiveAdWithErrorCallback(IntPtr rewardedVideoClient,int errorCode, string errorMessage);
+        internal delegate void TXADRewardVideoDidFailToReceiveAdWithErrorCallback(IntPtr rewardedVideoClient,int errorCode, string errorMessage);
 
-        internal delegate void TELRETIXRewardVideoDidFailedToRewardCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidFailedToRewardCallback(IntPtr rewardedVideoClient);
 
-        internal delegate void TELRETIXRewardVideoDidOpenCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidOpenCallback(IntPtr rewardedVideoClient);
 
-        internal delegate void TELRETIXRewardVideoDidReceiveAdCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidReceiveAdCallback(IntPtr rewardedVideoClient);
 
         /// <summary>
         /// The argument order, type first and then amount, must match what the native side calls.
         /// </summary>
-        internal delegate void TELRETIXRewardVideoDidRewardCallback(IntPtr rewardedVideoClient, string rewardType,int rewardAmount);
+        internal delegate void TXADRewardVideoDidRewardCallback(IntPtr rewardedVideoClient, string rewardType,int rewardAmount);
 
-        internal delegate void TELRETIXRewardVideoDidStartCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoDidStartCallback(IntPtr rewardedVideoClient);
 
-        internal delegate void TELRETIXRewardVideoWillLeaveApplicationCallback(IntPtr rewardedVideoClient);
+        internal delegate void TXADRewardVideoWillLeaveApplicationCallback(IntPtr rewardedVideoClient);
     }
 }

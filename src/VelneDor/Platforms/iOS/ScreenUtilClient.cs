@@ -26,13 +26,13 @@ namespace VelneDor.Platforms.iOS
         public bool IsPortrait()
         {
             // Asks native code on every call, so a change in rotation shows up straight away.
-            return Externs.TELRETIXScreen_IsPortrait();
+            return Externs.TXADScreen_IsPortrait();
         }
 
         /// <returns>Whether the current device is a tablet or not.</returns>
         public bool IsTablet()
         {
-            return Externs.TELRETIXScreen_IsTablet();
+            return Externs.TXADScreen_IsTablet();
         }
     }
 }

@@ -15,22 +15,22 @@ namespace VelneDor.Platforms.iOS
 
         public string GetId()
         {
-            return Externs.TELRETIXGetSegmentId(mSegment);
+            return Externs.TXADGetSegmentId(mSegment);
         }
 
         public int GetPriority()
         {
-            return Externs.TELRETIXGetSegmentPriority(mSegment);
+            return Externs.TXADGetSegmentPriority(mSegment);
         }
 
         public string GetChannel()
         {
-            return Externs.TELRETIXGetSegmentChannel(mSegment);
+            return Externs.TXADGetSegmentChannel(mSegment);
         }
 
         public string GetCondition()
         {
-            return Externs.TELRETIXGetSegmentCondition(mSegment);
+            return Externs.TXADGetSegmentCondition(mSegment);
         }
 
         /// <summary>

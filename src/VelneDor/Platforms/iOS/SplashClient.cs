@@ -25,7 +25,7 @@ namespace VelneDor.Platforms.iOS
         private IntPtr SplashAdPtr {
             get => mSplashAdPtr;
             set {
-                Externs.TELRETIXRelease(mSplashAdPtr);
+                Externs.TXADRelease(mSplashAdPtr);
                 mSplashAdPtr = value;
             }
         }

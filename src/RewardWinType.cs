@@ -1,0 +1,7 @@
+/// <summary>
+/// 奖励窗口类型
+/// </summary>
+public enum RewardWinType
+{
+    Offline, ItemsComplete, VIP
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 设置类型
+/// </summary>
+public enum SettingType
+{
+    Vibrate, Sound
+}
