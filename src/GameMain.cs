@@ -13,8 +13,11 @@ public class GameMain : MonoBehaviour
         RefBase.LoadAll();
         InitMgr();
         new GameObject("RichOXReceiver").AddComponent<RichOXReceiver>();
-        // The scene's camera; its Awake hooks the taps that reach the VIP ant.
-        new GameObject("CameraCtrl").AddComponent<CameraCtrl>();
+        // The scene's camera (its Awake hooks the taps that reach the VIP ant), looking down on the
+        // nest at the origin and the item in front of it.
+        CameraCtrl cameraCtrl = new GameObject("CameraCtrl").AddComponent<CameraCtrl>();
+        cameraCtrl.m_camera.transform.position = new Vector3(0f, 16f, -4f);
+        cameraCtrl.m_camera.transform.eulerAngles = new Vector3(60f, 0f, 0f);
     }
 
     void Start()

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 游戏状态管理: Launch opens the login window; Main closes it and starts the game.
 /// </summary>

@@ -84,9 +84,11 @@ public class PrivacyInfoWindow : BaseWindowWrapper<PrivacyInfoWindow>
 
     protected override void ClearMsg()
     {
-        // Only the close button is unhooked here; the link listeners added in InitMsg stay
-        // attached.
         btnClose.onClick.RemoveListener(OnCloseClick);
+        txtUserAgreement.onLinkClick.RemoveListener(OnUserAgreementHrefClick);
+        txtPrivacyPolicy.onLinkClick.RemoveListener(OnPrivacyPolicyHrefClick);
+        txtCheat.onLinkClick.RemoveListener(OnCheatHrefClick);
+        txtSDK.onLinkClick.RemoveListener(OnSDKHrefClick);
     }
 
     /// <summary>

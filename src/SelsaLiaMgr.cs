@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 隐私管理: the player's consent to the user agreement and privacy policy, and the two pages.
 /// </summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
 
 /// <summary>
 /// Drives the game as a person would: starts the example host in its own process, on its own saved data,
@@ -52,5 +54,21 @@ public sealed class GameHost : IDisposable
     public void Dispose()
     {
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+}
+
+/// <summary>
+/// Tests that call the game's classes in this process share their statics, so they run one at a time in this
+/// collection, on saved data of their own.
+/// </summary>
+[CollectionDefinition(Name)]
+public class InProcess
+{
+    public const string Name = "InProcess";
+
+    [ModuleInitializer]
+    internal static void UseOwnSavedData()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "ant-idle-unit-" + Guid.NewGuid().ToString("N")));
     }
 }

@@ -2,7 +2,6 @@
 // The users, the session and the red-packet stages live in a small JSON file beside the PlayerPrefs
 // (<persistentDataPath>/richox.json), read and written on every call, so they survive restarts as a
 // server's would.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using com.unity3d.player;
@@ -72,8 +71,8 @@ namespace com.lorveza.modoorichox
         public static List<RichOXStage> NewStages()
         {
             var stages = new List<RichOXStage>();
-            string[] yuan = { "0.3", "1", "5", "20" };
-            int[] degree = { 0, 2, 5, 10 };
+            string[] yuan = { "0.3", "1", "5" };
+            int[] degree = { 0, 1, 3 };
             for (int i = 0; i < yuan.Length; i++)
             {
                 stages.Add(new RichOXStage

@@ -2,7 +2,6 @@
 // users (visitor or WeChat, bound flag, name) and the session. Answers go to the RichOXReceiver object
 // through UnitySendMessage. State: RichOXServer (richox.json).
 using System;
-using UnityEngine;
 
 namespace com.lorveza.modoorichox
 {

@@ -265,7 +265,7 @@ namespace UnityEngine
                     if (m != null) { Call(mb, m, Array.Empty<object>()); any = true; }
                 }
             }
-            if (!any && options == SendMessageOptions.RequireReceiver)
+            if (!any && options == SendMessageOptions.RequireReceiver && go.activeInHierarchy)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
             return any;
         }
@@ -594,6 +594,7 @@ namespace UnityEngine
         #endregion
     }
 
+    public class UnityException : Exception { public UnityException() { } public UnityException(string m) : base(m) { } }
     public class MissingReferenceException : Exception { public MissingReferenceException(string m) : base(m) { } }
     public class UnassignedReferenceException : Exception { public UnassignedReferenceException(string m) : base(m) { } }
     public class MissingComponentException : Exception { public MissingComponentException(string m) : base(m) { } }

@@ -31,20 +31,41 @@ namespace UnityEngine
         static bool Hidden(GameObject go) =>
             (go.hideFlags & (HideFlags.HideInHierarchy | HideFlags.DontSave)) != 0 || go.m_name != null && go.m_name.StartsWith("[");
 
-        /// Live, active scene objects in hierarchy order, without hidden objects (e.g. a tween library's updater).
-        static IEnumerable<GameObject> Visible()
+        /// One step of an object's path: its name and, when siblings share the name, its place among them.
+        struct Seg { public string name; public int index; public bool dup; public override string ToString() => dup ? name + "[" + index + "]" : name; }
+
+        /// Live, active scene objects in hierarchy order with their paths (without hidden objects, e.g. a tween
+        /// library's updater, when SKIPHIDDEN).
+        static IEnumerable<(GameObject go, Seg[] path)> Walk(bool skipHidden)
         {
-            foreach (var root in Engine.Roots().ToList())
-                foreach (var go in Walk(root))
-                    yield return go;
+            var roots = Engine.Roots().ToList();
+            foreach (var (go, seg) in Named(roots))
+                foreach (var x in Walk(go, new Seg[0], seg, skipHidden)) yield return x;
         }
-        static IEnumerable<GameObject> Walk(GameObject go)
+        static IEnumerable<(GameObject, Seg)> Named(List<GameObject> siblings)
         {
-            if (go.m_destroyed || !go.m_activeSelf || Hidden(go)) yield break;
-            yield return go;
-            foreach (var c in go.m_transform.m_children.ToList())
-                foreach (var g in Walk(c.m_gameObject)) yield return g;
+            var counts = siblings.GroupBy(g => g.m_name).ToDictionary(g => g.Key ?? "", g => g.Count());
+            var seen = new Dictionary<string, int>();
+            foreach (var g in siblings)
+            {
+                var n = g.m_name ?? "";
+                seen.TryGetValue(n, out int i);
+                seen[n] = i + 1;
+                yield return (g, new Seg { name = n, index = i, dup = counts[n] > 1 });
+            }
         }
+        static IEnumerable<(GameObject, Seg[])> Walk(GameObject go, Seg[] parent, Seg seg, bool skipHidden)
+        {
+            if (go.m_destroyed || !go.m_activeSelf || skipHidden && Hidden(go)) yield break;
+            var path = new Seg[parent.Length + 1];
+            parent.CopyTo(path, 0);
+            path[parent.Length] = seg;
+            yield return (go, path);
+            var children = go.m_transform.m_children.Select(c => c.m_gameObject).Where(g => !g.m_destroyed).ToList();
+            foreach (var (c, cs) in Named(children))
+                foreach (var x in Walk(c, path, cs, skipHidden)) yield return x;
+        }
+        static string PathText(Seg[] path) => string.Join("/", path.Select(p => p.ToString()));
 
         /// Shown UI: no disabled Canvas above, and no CanvasGroup above with alpha 0.
         static bool UiShown(GameObject go)
@@ -65,7 +86,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// The console renderer. Lines, in hierarchy order (roots by creation, depth first, components in order):
+        /// The console renderer. Lines, in hierarchy order (roots by creation, depth first, components in order);
+        /// a path step whose siblings share its name is printed "name[i]" (i from 0 among them):
         ///   "<full path>: <text>"              an enabled Text (line breaks shown as \n)
         ///   "[button] <full path>"             an enabled, interactable Button
         ///   "[collider] <full path> (<x>,<y>)" an enabled BoxCollider, at its centre's screen point through Camera.main
@@ -74,7 +96,7 @@ namespace UnityEngine
         {
             var sb = new StringBuilder();
             var cam = Camera.main;
-            foreach (var go in Visible().ToList())
+            foreach (var (go, segs) in Walk(true).ToList())
             {
                 string path = null;
                 foreach (var c in go.m_components.ToList())
@@ -82,17 +104,17 @@ namespace UnityEngine
                     if (c.m_destroyed) continue;
                     if (c is Text txt && txt.enabled && UiShown(go))
                     {
-                        path ??= Engine.FullPath(go);
+                        path ??= PathText(segs);
                         sb.Append(path).Append(": ").Append((txt.text ?? "").Replace("\r\n", "\\n").Replace("\n", "\\n")).Append('\n');
                     }
                     else if (c is Button btn && btn.enabled && btn.IsInteractable() && UiShown(go))
                     {
-                        path ??= Engine.FullPath(go);
+                        path ??= PathText(segs);
                         sb.Append("[button] ").Append(path).Append('\n');
                     }
                     else if (c is BoxCollider box && box.enabled)
                     {
-                        path ??= Engine.FullPath(go);
+                        path ??= PathText(segs);
                         string at = "(?,?)";
                         if (cam != null)
                         {
@@ -107,18 +129,25 @@ namespace UnityEngine
         }
 
         /// An active object whose full path ends with PATH ("/"-separated; a leading "/" means the whole path).
+        /// A step "name[i]" is the i-th (from 0) of the siblings called name, as the screen prints repeated names.
         /// When several match, the last in hierarchy order: the one drawn on top, as a click would find it.
         public static GameObject FindPath(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
             bool rooted = path.StartsWith("/");
-            string p = path.Trim('/');
+            var want = path.Trim('/').Split('/');
             GameObject found = null;
-            foreach (var go in Engine.HierarchyOrder().ToList())
+            foreach (var (go, segs) in Walk(false))
             {
-                if (!go.activeInHierarchy) continue;
-                var full = Engine.FullPath(go);
-                if (full == p || !rooted && full.EndsWith("/" + p, StringComparison.Ordinal)) found = go;
+                if (segs.Length < want.Length || rooted && segs.Length != want.Length) continue;
+                bool ok = true;
+                for (int k = 1; k <= want.Length && ok; k++)
+                {
+                    var w = want[want.Length - k];
+                    var sg = segs[segs.Length - k];
+                    ok = w == sg.name || w == sg.name + "[" + sg.index + "]";
+                }
+                if (ok) found = go;
             }
             return found;
         }

@@ -77,7 +77,11 @@ namespace UnityEngine
         }
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 
-        public Transform GetChild(int index) => m_children[index];
+        public Transform GetChild(int index)
+        {
+            if (index < 0 || index >= m_children.Count) throw new UnityException("Transform child out of bounds");
+            return m_children[index];
+        }
         public int GetSiblingIndex() => m_parent == null ? Engine.RootIndex(this) : m_parent.m_children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
