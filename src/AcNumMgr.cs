@@ -14,7 +14,6 @@ public static class AcNumMgr
     public static string ACNum(double num)
     {
         if (double.IsNaN(num) || double.IsInfinity(num)) return num.ToString(CultureInfo.InvariantCulture);
-        if (num < 0) return "-" + ACNum(-num);
         int index = Scale(ref num);
         if (index == 0)
         {
@@ -37,7 +36,6 @@ public static class AcNumMgr
     public static string ACNumToRound(double num)
     {
         if (double.IsNaN(num) || double.IsInfinity(num)) return num.ToString(CultureInfo.InvariantCulture);
-        if (num < 0) return "-" + ACNumToRound(-num);
         int index = Scale(ref num);
         double round = Math.Round(num, MidpointRounding.AwayFromZero);
         // 999.6K rounds up into the next unit.

@@ -8,8 +8,6 @@ public class BaseWindow : MonoBehaviour
 {
     private bool m_isOpen;
 
-    public bool IsOpen => m_isOpen;
-
     #region 窗口流程
     internal void DoInitCtrl()
     {

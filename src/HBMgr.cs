@@ -179,6 +179,7 @@ public class HBMgr : SingletonMonoBehavior<HBMgr>
             json = Singleton<HBSDKMgr>.Instance.GetStageItemListJson();
         }
         stageItems = Singleton<HBSDKMgr>.Instance.GetStageItemList(json);
+        curItem = null;
         for (int i = 0; i < stageItems.Count; i++)
         {
             WithdrawStatus status = WithdrawStatus.WITHDRAW_STATUS_NO;
@@ -186,8 +187,7 @@ public class HBMgr : SingletonMonoBehavior<HBMgr>
             // WITHDRAW_STATUS_NO.
             Enum.TryParse(stageItems[i].Status, true, out status);
             // The first stage in list order that is not yet withdrawn becomes current. If none
-            // matches, curItem keeps its previous value even though it may no longer be in the
-            // list.
+            // matches, there is no current item.
             if (status == WithdrawStatus.WITHDRAW_STATUS_NO)
             {
                 curItem = stageItems[i];

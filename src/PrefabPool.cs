@@ -16,10 +16,6 @@ namespace Pool
         {
             goName = _goName;
             prefab = Resources.Load<GameObject>(path);
-            if (prefab == null)
-            {
-                Debug.LogError("ObjPool: no prefab " + path);
-            }
         }
 
         /// <summary>
@@ -38,11 +34,7 @@ namespace Pool
                 }
             }
 
-            GameObject newGo = prefab != null ? Object.Instantiate(prefab, parent) : new GameObject();
-            if (prefab == null)
-            {
-                newGo.transform.SetParent(parent);
-            }
+            GameObject newGo = Object.Instantiate(prefab, parent);
             newGo.name = goName;
             return newGo;
         }

@@ -1,8 +1,7 @@
 /// <summary>
-/// 隐私信息类型; only UserAgreement and PrivacyPolicy set a title, the detail pages (Cheat, SDK)
-/// keep the previous one.
+/// 隐私信息类型
 /// </summary>
 public enum PrivacyInfoType
 {
-    UserAgreement, PrivacyPolicy, Cheat, SDK
+    UserAgreement, PrivacyPolicy
 }

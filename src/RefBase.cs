@@ -79,7 +79,7 @@ public class RefBase
     /// <summary>
     /// Fills T.cacheMap from Resources/Ref/&lt;T&gt;.txt, replacing what it held.
     /// </summary>
-    public static void Load<T>() where T : RefBase, new()
+    private static void Load<T>() where T : RefBase, new()
     {
         string name = typeof(T).Name;
         FieldInfo field = typeof(T).GetField("cacheMap", BindingFlags.Public | BindingFlags.Static);

@@ -14,13 +14,7 @@ public class SingletonMonoBehavior<T> : MonoBehaviour where T : SingletonMonoBeh
         {
             if (m_instance == null)
             {
-                GameObject go = new GameObject(typeof(T).Name);
-                T comp = go.AddComponent<T>();
-                // Awake has registered it already; this covers an engine that defers Awake.
-                if (m_instance == null)
-                {
-                    m_instance = comp;
-                }
+                m_instance = new GameObject(typeof(T).Name).AddComponent<T>();
             }
             return m_instance;
         }

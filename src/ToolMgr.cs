@@ -60,12 +60,7 @@ public class ToolMgr : Singleton<ToolMgr>
     /// </summary>
     public Vector3 WorldPosToUI(Vector3 worldPos)
     {
-        Camera cam = CameraCtrl.Instance.m_camera;
-        if (cam == null)
-        {
-            cam = Camera.main;
-        }
-        Vector3 pos = cam.WorldToScreenPoint(worldPos);
+        Vector3 pos = CameraCtrl.Instance.m_camera.WorldToScreenPoint(worldPos);
         return new Vector3(pos.x, pos.y, 0f);
     }
     #endregion

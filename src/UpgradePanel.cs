@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds one upgrade button per UpgradeType value from a hidden template and refreshes them all on
-/// gold or upgrade changes.
+/// gold, upgrade or world changes.
 /// </summary>
 public class UpgradePanel : MonoBehaviour
 {
@@ -40,12 +40,14 @@ public class UpgradePanel : MonoBehaviour
     {
         Send.RegisterMsg(SendType.GoldChange, GoldChange);
         Send.RegisterMsg(SendType.UpgradeChange, UpgradeChange);
+        Send.RegisterMsg(SendType.WorldChange, WorldChange);
     }
 
     public void ClearMsg()
     {
         Send.UnregisterMsg(SendType.GoldChange, GoldChange);
         Send.UnregisterMsg(SendType.UpgradeChange, UpgradeChange);
+        Send.UnregisterMsg(SendType.WorldChange, WorldChange);
     }
 
     private void GoldChange(object[] objs)
@@ -54,6 +56,11 @@ public class UpgradePanel : MonoBehaviour
     }
 
     private void UpgradeChange(object[] objs)
+    {
+        RefreshData();
+    }
+
+    private void WorldChange(object[] objs)
     {
         RefreshData();
     }

@@ -41,17 +41,7 @@ public class WindowMgr : Singleton<WindowMgr>
     {
         string name = typeof(T).Name;
         Transform parent = UIRootTwoD.Instance.canvas.transform;
-        GameObject prefab = Resources.Load<GameObject>("UI/" + name);
-        GameObject go;
-        if (prefab != null)
-        {
-            go = UnityEngine.Object.Instantiate(prefab, parent);
-        }
-        else
-        {
-            go = new GameObject(name);
-            go.transform.SetParent(parent);
-        }
+        GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + name), parent);
         go.name = name;
         go.SetActive(false);
         T window = Util.AddMissingComponent<T>(go);

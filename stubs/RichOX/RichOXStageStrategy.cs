@@ -3,6 +3,7 @@
 // Answers go to the RichOXReceiver object through UnitySendMessage; every change sends the list again
 // (RefreshStageList). State: RichOXServer (richox.json).
 using System.Globalization;
+using UnityEngine;
 
 namespace com.lorveza.modoorichox
 {
@@ -48,6 +49,7 @@ namespace com.lorveza.modoorichox
             float change = System.Math.Min(RichOXServer.MissionStep, 100f - stage.Percent);
             stage.Percent += change;
             RichOXServer.Save(state);
+            Debug.Log("[RichOX] mission " + missionId + " on " + itemId + ": +" + change.ToString(CultureInfo.InvariantCulture) + "%");
             RichOXServer.Answer("DoMissionSuccess", change.ToString(CultureInfo.InvariantCulture));
             RichOXServer.SendStages(state);
         }
