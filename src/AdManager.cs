@@ -7,7 +7,6 @@ using VelneDor.Api;
 /// </summary>
 public class AdManager : Singleton<AdManager>
 {
-    private const string APP_ID = "antidle-ios";
     private const string REWARD_UNIT_ID = "antidle-rewarded";
     private const string INTERSTITIAL_UNIT_ID = "antidle-interstitial";
     private const string BANNER_UNIT_ID = "antidle-mixview";
@@ -31,8 +30,6 @@ public class AdManager : Singleton<AdManager>
     public void Init()
     {
         if (rewardAd != null) return;
-        DorneZo.Init(APP_ID);
-
         rewardAd = new RewardedVideoAd(REWARD_UNIT_ID);
         rewardAd.OnAdFailedToLoad += OnRewardFailedToLoad;
         rewardAd.OnRewarded += OnRewarded;

@@ -14,11 +14,17 @@ public class BaseWindow : MonoBehaviour
         InitCtrl();
     }
 
+    /// <summary>
+    /// Opening an open window shows it afresh (a second tip gets its own time) without hooking its
+    /// messages twice.
+    /// </summary>
     internal void DoOpen()
     {
-        if (m_isOpen) return;
-        m_isOpen = true;
-        InitMsg();
+        if (!m_isOpen)
+        {
+            m_isOpen = true;
+            InitMsg();
+        }
         OnPreOpen();
         gameObject.SetActive(true);
         OnOpen();

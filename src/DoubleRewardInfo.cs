@@ -72,6 +72,8 @@ public class DoubleRewardInfo
                 else
                 {
                     // Without a ready rewarded ad the offer is dropped at once.
+                    curTime = 0;
+                    Send.SendMsg(SendType.ShowDoubleReward, type, false, 0f);
                     state = DoubleRewardState.Idle;
                     RandomReward();
                 }
@@ -116,7 +118,7 @@ public class DoubleRewardInfo
 
     bool IsADReady()
     {
-        return true;
+        return Singleton<AdManager>.Instance.IsRewardReady();
     }
 
     public void GetReward()

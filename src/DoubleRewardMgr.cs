@@ -16,6 +16,7 @@ public class DoubleRewardMgr : Singleton<DoubleRewardMgr>
     public void Clear()
     {
         ClearMsg();
+        infoList.Clear();
     }
 
     private void InitMsg()
@@ -76,13 +77,13 @@ public class DoubleRewardMgr : Singleton<DoubleRewardMgr>
         List<DoubleRewardInfo> tempList = new();
         for (int i = 0; i < infoList.Count; i++)
         {
-            // Idle rewards are candidates, and any reward in Show stops the draw, so one is shown
-            // at a time.
+            // Idle rewards are candidates, and any reward waiting in Hide or shown stops the draw,
+            // so one is offered at a time.
             if (infoList[i].state == DoubleRewardState.Idle)
             {
                 tempList.Add(infoList[i]);
             }
-            else if (infoList[i].state == DoubleRewardState.Show)
+            else if (infoList[i].state == DoubleRewardState.Hide || infoList[i].state == DoubleRewardState.Show)
             {
                 return;
             }

@@ -56,11 +56,13 @@ public class ToolMgr : Singleton<ToolMgr>
     }
 
     /// <summary>
-    /// The screen point (z 0) of a world position, which is its place on the overlay canvases.
+    /// A world position's place on the UI plane, through its screen point.
     /// </summary>
     public Vector3 WorldPosToUI(Vector3 worldPos)
     {
         Vector3 pos = CameraCtrl.Instance.m_camera.WorldToScreenPoint(worldPos);
+        pos.z = 10f;
+        pos = UIRootTwoD.Instance.uiCamera.ScreenToWorldPoint(pos);
         return new Vector3(pos.x, pos.y, 0f);
     }
     #endregion

@@ -3,51 +3,19 @@
 using System;
 using System.Collections.Generic;
 using VelneDor.Common;
+using VelneDor.Platforms.iOS;
 
 namespace VelneDor.Api
 {
-    public enum AdType
-    {
-        Unknown = 0,
-        Banner = 1,
-        Interstitial = 2,
-        RewardedVideo = 3,
-        MixView = 4,
-        MixFullScreen = 5,
-        Splash = 6,
-        Native = 7
-    }
+    public enum AdType { Unknown, Banner, Interstitial, RewardedVideo, MixView, MixFullScreen }
 
-    public enum Network
-    {
-        Unknown = 0,
-        Mock = 1
-    }
+    public enum Network { Unknown, Mock }
 
-    public enum BannerAdSize
-    {
-        Size320x50 = 0,
-        Size320x100 = 1,
-        Size300x250 = 2,
-        SmartBanner = 3
-    }
+    public enum BannerAdSize { Size320x50, Size320x100, Size300x250, SmartBanner }
 
-    public enum AdPosition
-    {
-        Top = 0,
-        Bottom = 1,
-        TopLeft = 2,
-        TopRight = 3,
-        BottomLeft = 4,
-        BottomRight = 5,
-        Center = 6
-    }
+    public enum AdPosition { Top, Bottom }
 
-    public enum SplashOrientation
-    {
-        Portrait = 0,
-        Landscape = 1
-    }
+    public enum SplashOrientation { Portrait, Landscape }
 
     /// <summary>
     /// Decides, while an ad loads, whether an offered line item may be used.
@@ -58,26 +26,14 @@ namespace VelneDor.Api
     }
 
     /// <summary>
-    /// Per-request network settings; the native stand-in takes an empty set.
+    /// Per-request network settings and a native template: the native stand-in takes none (see Utils).
     /// </summary>
     public class NetworkConfigs
     {
     }
 
-    /// <summary>
-    /// A native template name and the parts of the ad that react to taps.
-    /// </summary>
     public class NativeAdLayout
     {
-        public enum InteractiveArea { Title, SubTitle, Body, Advertiser, CallToAction, Icon, MediaView, AdChoices, RatingView, RatingLabel, Price, Store, RootView }
-
-        public string Layout { get; }
-        public List<InteractiveArea> InteractiveAreas { get; } = new List<InteractiveArea>();
-
-        public NativeAdLayout(string layout)
-        {
-            Layout = layout;
-        }
     }
 
     public class AdError
@@ -89,20 +45,8 @@ namespace VelneDor.Api
             mClient = client;
         }
 
-        public int GetCode()
-        {
-            return mClient.GetCode();
-        }
-
-        public string GetMessage()
-        {
-            return mClient.GetMessage();
-        }
-
-        public override string ToString()
-        {
-            return GetCode() + ": " + GetMessage();
-        }
+        public int GetCode() { return mClient.GetCode(); }
+        public string GetMessage() { return mClient.GetMessage(); }
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
@@ -124,15 +68,8 @@ namespace VelneDor.Api
             mClient = client;
         }
 
-        public string GetRewardType()
-        {
-            return mClient.GetRewardType();
-        }
-
-        public int GetAmount()
-        {
-            return mClient.GetAmount();
-        }
+        public string GetRewardType() { return mClient.GetRewardType(); }
+        public int GetAmount() { return mClient.GetAmount(); }
     }
 
     public class LineItem
@@ -144,17 +81,9 @@ namespace VelneDor.Api
             mClient = client;
         }
 
-        public string GetMediationVersion() { return mClient.GetMediationVersion(); }
         public string GetName() { return mClient.GetName(); }
         public AdType GetAdType() { return mClient.GetAdType(); }
-        public Network GetNetwork() { return mClient.GetNetwork(); }
-        public int GetPriority() { return mClient.GetPriority(); }
-        public float GetEcpm() { return mClient.GetEcpm(); }
-        public int GetRequestTimeOut() { return mClient.GetRequestTimeOut(); }
-        public bool IsHeaderBidding() { return mClient.IsHeaderBidding(); }
-        public int GetHeaderBiddingTimeOut() { return mClient.GetHeaderBiddingTimeOut(); }
         public Dictionary<string, string> GetServerExtras() { return mClient.GetServerExtras(); }
-        public string GetNetworkAdUnitId() { return mClient.GetNetworkAdUnitId(); }
         public AdUnit GetAdUnit() { return mClient.GetAdUnit(); }
     }
 
@@ -167,15 +96,8 @@ namespace VelneDor.Api
             mClient = client;
         }
 
-        public string GetName() { return mClient.GetName(); }
-        public string GetId() { return mClient.GetId(); }
-        public AdType GetAdType() { return mClient.GetAdType(); }
         public LoadMode GetLoadMode() { return mClient.GetLoadMode(); }
-        public BannerAdSize GetBannerAdSize() { return mClient.GetBannerAdSize(); }
-        public int GetBannerRefreshInterval() { return mClient.GetBannerRefreshInterval(); }
-        public RewardItem GetRewardItem() { return mClient.GetRewardItem(); }
         public Segment GetSegment() { return mClient.GetSegment(); }
-        public List<LineItem> GetLineItems() { return mClient.GetLineItems(); }
     }
 
     public class LoadMode
@@ -191,26 +113,13 @@ namespace VelneDor.Api
 
         public Mode GetMode() { return mClient.GetMode(); }
         public int GetParallelCount() { return mClient.GetParallelCount(); }
-        public bool IsUseWaterfallCacheFirst() { return mClient.IsUseWaterfallCacheFirst(); }
-        public AutoLoadConfig GetAutoLoadConfig() { return mClient.GetAutoLoadConfig(); }
     }
 
     public class AutoLoadConfig
     {
-        private readonly IAutoLoadConfigClient mClient;
-
-        public AutoLoadConfig(IAutoLoadConfigClient client)
+        public AutoLoadConfig(AutoLoadConfigClient client)
         {
-            mClient = client;
         }
-
-        public int GetCacheCount() { return mClient.GetCacheCount(); }
-        public int GetParallelCount() { return mClient.GetParallelCount(); }
-        public int GetMinErrorTime() { return mClient.GetMinErrorTime(); }
-        public int GetMaxErrorTime() { return mClient.GetMaxErrorTime(); }
-        public int GetMinFreezeTime() { return mClient.GetMinFreezeTime(); }
-        public int GetMaxFreezeTime() { return mClient.GetMaxFreezeTime(); }
-        public float GetDelayFactor() { return mClient.GetDelayFactor(); }
     }
 
     public class Segment
@@ -223,8 +132,6 @@ namespace VelneDor.Api
         }
 
         public string GetId() { return mClient.GetId(); }
-        public int GetPriority() { return mClient.GetPriority(); }
         public string GetChannel() { return mClient.GetChannel(); }
-        public string GetCondition() { return mClient.GetCondition(); }
     }
 }

@@ -2,7 +2,6 @@
 // Externs imports with `using static` carry only their native callback delegates; the small readers wrap native
 // records through Externs; Utils turns Api settings into native objects.
 using System;
-using System.Collections.Generic;
 using VelneDor.Api;
 using VelneDor.Common;
 
@@ -20,7 +19,7 @@ namespace VelneDor.Platforms.iOS
 
     /// <summary>
     /// Tracker callbacks get the tracker client handle and a tracker info (TrackAd*) or ad unit info
-    /// (TrackAdUnit*) pointer, read with the TXADGetTrackerInfo* / TXADGetAdUnitInfo* accessors.
+    /// (TrackAdUnit*) pointer.
     /// </summary>
     public class DorneZoTrackerClient
     {
@@ -52,9 +51,6 @@ namespace VelneDor.Platforms.iOS
 
     public class DorneZoClient
     {
-        /// <summary>
-        /// The global filter: native code asks it about every line item of every ad.
-        /// </summary>
         internal delegate bool TXADLineItemFilterCallback(IntPtr lineItem);
     }
 
@@ -74,15 +70,8 @@ namespace VelneDor.Platforms.iOS
             mMessage = errorMessage;
         }
 
-        public int GetCode()
-        {
-            return mCode;
-        }
-
-        public string GetMessage()
-        {
-            return mMessage;
-        }
+        public int GetCode() { return mCode; }
+        public string GetMessage() { return mMessage; }
     }
 
     /// <summary>
@@ -97,139 +86,41 @@ namespace VelneDor.Platforms.iOS
             mAdUnit = adUnit;
         }
 
-        public string GetName()
-        {
-            return Externs.TXADGetAdUnitName(mAdUnit);
-        }
-
-        public string GetId()
-        {
-            return Externs.TXADGetAdUnitId(mAdUnit);
-        }
-
-        public AdType GetAdType()
-        {
-            return (AdType)Externs.TXADGetAdUnitAdType(mAdUnit);
-        }
-
         public LoadMode GetLoadMode()
         {
             return new LoadMode(new LoadModeClient(Externs.TXADGetAdUnitLoadMode(mAdUnit)));
-        }
-
-        public BannerAdSize GetBannerAdSize()
-        {
-            return (BannerAdSize)Externs.TXADGetAdUnitBannerAdSize(mAdUnit);
-        }
-
-        public int GetBannerRefreshInterval()
-        {
-            return Externs.TXADGetAdUnitBannerRefreshInterval(mAdUnit);
-        }
-
-        public RewardItem GetRewardItem()
-        {
-            return new RewardItem(new RewardItemClient(Externs.TXADGetAdUnitRewardItem(mAdUnit)));
         }
 
         public Segment GetSegment()
         {
             return new Segment(new SegmentClient(Externs.TXADGetAdUnitSegment(mAdUnit)));
         }
-
-        public List<LineItem> GetLineItems()
-        {
-            var lineItems = new List<LineItem>();
-            IntPtr array = Externs.TXADGetAdUnitLineItemArray(mAdUnit);
-            int count = Externs.TXADGetAdUnitLineItemArrayCount(array);
-            for (int i = 0; i < count; i++)
-            {
-                lineItems.Add(new LineItem(new LineItemClient(Externs.TXADGetAdUnitLineItem(array, i))));
-            }
-            return lineItems;
-        }
     }
 
-    public class AutoLoadConfigClient : IAutoLoadConfigClient
+    /// <summary>
+    /// The native stand-in has no auto-load settings to read.
+    /// </summary>
+    public class AutoLoadConfigClient
     {
-        private IntPtr mAutoLoadConfig;
-
         public AutoLoadConfigClient(IntPtr autoLoadConfig)
         {
-            mAutoLoadConfig = autoLoadConfig;
-        }
-
-        public int GetCacheCount()
-        {
-            return Externs.TXADGetAutoLoadConfigCacheCount(mAutoLoadConfig);
-        }
-
-        public int GetParallelCount()
-        {
-            return Externs.TXADGetAutoLoadConfigParallelCount(mAutoLoadConfig);
-        }
-
-        public int GetMinErrorTime()
-        {
-            return Externs.TXADGetAutoLoadConfigMinErrorTime(mAutoLoadConfig);
-        }
-
-        public int GetMaxErrorTime()
-        {
-            return Externs.TXADGetAutoLoadConfigMaxErrorTime(mAutoLoadConfig);
-        }
-
-        public int GetMinFreezeTime()
-        {
-            return Externs.TXADGetAutoLoadConfigMinFreezeTime(mAutoLoadConfig);
-        }
-
-        public int GetMaxFreezeTime()
-        {
-            return Externs.TXADGetAutoLoadConfigMaxFreezeTime(mAutoLoadConfig);
-        }
-
-        public float GetDelayFactor()
-        {
-            return Externs.TXADGetAutoLoadConfigDelayFactor(mAutoLoadConfig);
         }
     }
 
     /// <summary>
-    /// Builds the native objects that the ad setters take; each call makes a new native object.
+    /// Builds the native objects that the ad setters take: the native stand-in takes no network settings or
+    /// templates, so each is the null object.
     /// </summary>
     public static class Utils
     {
         public static IntPtr ToNetworkConfigs(NetworkConfigs networkConfigs)
         {
-            if (networkConfigs == null) return IntPtr.Zero;
-            return Externs.TXADCreateNetworkConfigs();
+            return IntPtr.Zero;
         }
 
         public static IntPtr ToUnityNativeAdLayout(NativeAdLayout layout)
         {
-            if (layout == null) return IntPtr.Zero;
-            IntPtr layoutPtr = Externs.TXADCreateNativeAdLayout(layout.Layout);
-            foreach (var area in layout.InteractiveAreas)
-            {
-                switch (area)
-                {
-                    case NativeAdLayout.InteractiveArea.Title: Externs.TXADAddInteractiveAreaTitle(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.SubTitle: Externs.TXADAddInteractiveAreaSubTitle(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.Body: Externs.TXADAddInteractiveAreaBody(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.Advertiser: Externs.TXADAddInteractiveAreaAdvertiser(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.CallToAction: Externs.TXADAddInteractiveAreaCallToAction(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.Icon: Externs.TXADAddInteractiveAreaIcon(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.MediaView: Externs.TXADAddInteractiveAreaMediaView(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.AdChoices: Externs.TXADAddInteractiveAreaAdChoices(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.RatingView: Externs.TXADAddInteractiveAreaRatingView(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.RatingLabel: Externs.TXADAddInteractiveAreaRatingLabel(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.Price: Externs.TXADAddInteractiveAreaPrice(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.Store: Externs.TXADAddInteractiveAreaStore(layoutPtr); break;
-                    case NativeAdLayout.InteractiveArea.RootView: Externs.TXADAddInteractiveAreaRootView(layoutPtr); break;
-                }
-            }
-            return layoutPtr;
+            return IntPtr.Zero;
         }
     }
 }
