@@ -6,20 +6,21 @@ using VelneDor.Platforms.iOS;
 
 namespace VelneDor.Api
 {
-    public class RewardedVideoAd
+    /// <summary>
+    /// An ad on its platform client: load, show, and the events the client reports, with the ad as sender.
+    /// </summary>
+    public abstract class AdBase<TClient> where TClient : class, IAdClient
     {
-        private IRewardedVideoClient mClient;
+        protected TClient mClient;
 
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<RewardedEventArgs> OnRewarded;
 
-        public RewardedVideoAd(string adUnitId)
+        protected AdBase(TClient client)
         {
-            mClient = new RewardedVideoClient(adUnitId);
+            mClient = client;
             mClient.OnAdFailedToLoad += (sender, args) => OnAdFailedToLoad?.Invoke(this, args);
             mClient.OnAdClosed += (sender, args) => OnAdClosed?.Invoke(this, args);
-            mClient.OnRewarded += (sender, args) => OnRewarded?.Invoke(this, args);
         }
 
         public void LoadAd() { mClient?.LoadAd(); }
@@ -38,64 +39,36 @@ namespace VelneDor.Api
         }
     }
 
-    public class InterstitialAd
+    public class RewardedVideoAd : AdBase<IRewardedVideoClient>
     {
-        private IInterstitialClient mClient;
+        public event EventHandler<RewardedEventArgs> OnRewarded;
 
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdClosed;
-
-        public InterstitialAd(string adUnitId)
+        public RewardedVideoAd(string adUnitId) : base(new RewardedVideoClient(adUnitId))
         {
-            mClient = new InterstitialClient(adUnitId);
-            mClient.OnAdFailedToLoad += (sender, args) => OnAdFailedToLoad?.Invoke(this, args);
-            mClient.OnAdClosed += (sender, args) => OnAdClosed?.Invoke(this, args);
+            mClient.OnRewarded += (sender, args) => OnRewarded?.Invoke(this, args);
         }
+    }
 
-        public void LoadAd() { mClient?.LoadAd(); }
-        public bool IsReady() { return mClient != null && mClient.IsReady(); }
-        public void Show() { mClient?.Show(); }
-
-        public void Destroy()
+    public class InterstitialAd : AdBase<IInterstitialClient>
+    {
+        public InterstitialAd(string adUnitId) : base(new InterstitialClient(adUnitId))
         {
-            if (mClient == null) return;
-            mClient.Dispose();
-            GC.SuppressFinalize(mClient);
-            mClient = null;
         }
     }
 
     /// <summary>
     /// An ad view placed on the screen (banner or native); it stays loaded while shown and hidden.
     /// </summary>
-    public class MixViewAd
+    public class MixViewAd : AdBase<IMixViewClient>
     {
-        private IMixViewClient mClient;
-
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdClosed;
 
-        public MixViewAd(string adUnitId)
+        public MixViewAd(string adUnitId) : base(new MixViewClient(adUnitId))
         {
-            mClient = new MixViewClient(adUnitId);
             mClient.OnAdLoaded += (sender, args) => OnAdLoaded?.Invoke(this, args);
-            mClient.OnAdFailedToLoad += (sender, args) => OnAdFailedToLoad?.Invoke(this, args);
-            mClient.OnAdClosed += (sender, args) => OnAdClosed?.Invoke(this, args);
         }
 
         public void SetPosition(AdPosition position) { mClient?.SetPosition(position); }
-        public void LoadAd() { mClient?.LoadAd(); }
-        public bool IsReady() { return mClient != null && mClient.IsReady(); }
-        public void Show() { mClient?.Show(); }
         public void Hide() { mClient?.Hide(); }
-
-        public void Destroy()
-        {
-            if (mClient == null) return;
-            mClient.Dispose();
-            GC.SuppressFinalize(mClient);
-            mClient = null;
-        }
     }
 }

@@ -6,34 +6,31 @@ using VelneDor.Api;
 
 namespace VelneDor.Common
 {
-    public interface IRewardedVideoClient : IDisposable
+    /// <summary>
+    /// What every full ad client offers the Api classes.
+    /// </summary>
+    public interface IAdClient : IDisposable
     {
         event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         event EventHandler<EventArgs> OnAdClosed;
+        void LoadAd();
+        bool IsReady();
+        void Show();
+    }
+
+    public interface IRewardedVideoClient : IAdClient
+    {
         event EventHandler<RewardedEventArgs> OnRewarded;
-        void LoadAd();
-        bool IsReady();
-        void Show();
     }
 
-    public interface IInterstitialClient : IDisposable
+    public interface IInterstitialClient : IAdClient
     {
-        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        event EventHandler<EventArgs> OnAdClosed;
-        void LoadAd();
-        bool IsReady();
-        void Show();
     }
 
-    public interface IMixViewClient : IDisposable
+    public interface IMixViewClient : IAdClient
     {
         event EventHandler<EventArgs> OnAdLoaded;
-        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        event EventHandler<EventArgs> OnAdClosed;
         void SetPosition(AdPosition position);
-        void LoadAd();
-        bool IsReady();
-        void Show();
         void Hide();
     }
 
