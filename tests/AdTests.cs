@@ -288,6 +288,18 @@ public class AdRuleTests : IClassFixture<GameInProcess>
     }
 
     [Fact]
+    public void AdsMadeAgainAfterAClearStillPayOnceTheOldOnesAreCollected()
+    {
+        int got = 0;
+        AdManager.Instance.Clear();
+        AdManager.Instance.Init();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        AdManager.Instance.ShowReward(() => got++);
+        Assert.Equal(1, got);
+    }
+
+    [Fact]
     public void IosClientsGiveWhatTheNativeLibraryReports()
     {
         var seen = new List<string>();

@@ -34,7 +34,6 @@ namespace VelneDor.Api
         {
             if (mClient == null) return;
             mClient.Dispose();
-            GC.SuppressFinalize(mClient);
             mClient = null;
         }
     }

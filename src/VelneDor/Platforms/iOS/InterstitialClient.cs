@@ -45,7 +45,7 @@ namespace VelneDor.Platforms.iOS
         public InterstitialClient(String adUnitId)
         {
             // A normal (non-pinned) handle keeps this object alive while native code holds the
-            // pointer; this also means the finalizer cannot run until Dispose frees the handle.
+            // pointer; Dispose frees the handle and suppresses the finalizer.
             mInterstitialClientPtr = (IntPtr)GCHandle.Alloc(this);
             InterstitialAdPtr = Externs.TXADCreateInterstitialAd(mInterstitialClientPtr, adUnitId);
             // Static method groups are turned into new delegate instances here and are not stored,
@@ -126,15 +126,17 @@ namespace VelneDor.Platforms.iOS
         public void Dispose()
         {
             // Destroy has to run before the GCHandle is freed, because native callbacks still
-            // resolve the client through that handle.
+            // resolve the client through that handle. The handle is freed once, so the finalizer
+            // is suppressed.
             Destroy();
             ((GCHandle)mInterstitialClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         ~InterstitialClient()
         {
-            // Disposal is left to the finalizer, but the GCHandle created in the constructor keeps
-            // this object reachable until it is freed.
+            // The GCHandle created in the constructor keeps this object reachable until Dispose
+            // frees it, and Dispose suppresses this finalizer.
             Dispose();
         }
 

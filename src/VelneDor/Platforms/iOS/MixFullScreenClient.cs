@@ -48,8 +48,8 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// The handle allocated in the constructor roots this object, so the finalizer only runs
-        /// once that handle has been freed elsewhere.
+        /// The handle allocated in the constructor roots this object until Dispose frees it, and
+        /// Dispose suppresses the finalizer, so the handle is freed once.
         /// </summary>
         ~MixFullScreenClient() {
             Dispose();
@@ -147,6 +147,7 @@ namespace VelneDor.Platforms.iOS
         public void Dispose() {
             Destroy();
             ((GCHandle) mMixFullScreenClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

@@ -40,7 +40,8 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// The finalizer runs only after the GCHandle that roots this object has been freed.
+        /// The GCHandle roots this object until Dispose frees it, and Dispose suppresses the
+        /// finalizer.
         /// </summary>
         ~MixViewClient() {
             Dispose();
@@ -179,6 +180,7 @@ namespace VelneDor.Platforms.iOS
         public void Dispose() {
             Destroy();
             ((GCHandle) mMixViewClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

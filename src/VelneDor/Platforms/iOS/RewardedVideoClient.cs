@@ -41,7 +41,8 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// Runs only after the GCHandle from the constructor has been freed.
+        /// The GCHandle from the constructor roots this object until Dispose frees it, and Dispose
+        /// suppresses the finalizer.
         /// </summary>
         ~RewardedVideoClient() {
             Dispose();
@@ -118,6 +119,7 @@ namespace VelneDor.Platforms.iOS
         public void Dispose() {
             Destroy();
             ((GCHandle) mRewardedVideoClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
