@@ -114,7 +114,7 @@ public class AntMgr : Singleton<AntMgr>
                 AntGroup antGroup = new AntGroup(worldID);
                 AntData antData = new AntData(worldID);
                 antGroupDic.Add(worldID, antGroup);
-                antDataDic.Add(worldID, new AntData(worldID));
+                antDataDic.Add(worldID, antData);
                 antGroup.SetData(antData);
             }
         }

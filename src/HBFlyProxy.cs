@@ -79,7 +79,7 @@ public class HBFlyProxy : MonoBehaviour
     private void PointerEnter(BaseEventData data)
     {
         pause = true;
-        Clear();
+        Collect();
     }
 
     private void CallBack(bool success)

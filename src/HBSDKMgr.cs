@@ -225,9 +225,13 @@ public class HBSDKMgr : Singleton<HBSDKMgr>
     public List<StageItem> GetStageItemList(string listJson)
     {
         List<StageItem> dataList = new List<StageItem>();
-        // Expects a JSON array. Empty input deserializes to null and the foreach throws, so with
-        // no native class and no json, RefreshStageItemList fails.
+        // Expects a JSON array. Empty input deserializes to null and gives an empty list, so with
+        // no native class and no json, RefreshStageItemList finds no stage.
         JArray jsonList = (JArray)JsonConvert.DeserializeObject(listJson);
+        if (jsonList == null)
+        {
+            return dataList;
+        }
         foreach (JToken jtoken in jsonList)
         {
             StageItem itemData = new StageItem();

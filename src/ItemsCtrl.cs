@@ -89,6 +89,7 @@ public class ItemsCtrl : SingletonMonoBehavior<ItemsCtrl>
     private void Recycle()
     {
         curItems?.Recycle();
+        curItems = null;
     }
     #endregion
 

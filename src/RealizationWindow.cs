@@ -92,13 +92,14 @@ public class RealizationWindow : BaseWindowWrapper<RealizationWindow>
     {
         List<StageItem> items = HBMgr.Instance.stageItems;
         // Rows are reused by index and new ones are cloned only when needed; if the list shrinks,
-        // surplus rows stay with their old data.
+        // surplus rows are hidden.
         for (int i = 0; i < items.Count; i++)
         {
             HBRealizationView view = null; ;
             if (viewList.Count > i)
             {
                 view = viewList[i];
+                view.go.SetActive(true);
             }
             else
             {
@@ -107,6 +108,10 @@ public class RealizationWindow : BaseWindowWrapper<RealizationWindow>
                 viewList.Add(view);
             }
             view.SetData(items[i]);
+        }
+        for (int i = items.Count; i < viewList.Count; i++)
+        {
+            viewList[i].go.SetActive(false);
         }
     }
 }

@@ -177,8 +177,8 @@ public class WorldView
                     if (worldInfo.CanUnlock())
                     {
                         worldInfo.Unlock();
-                        Refresh();
                         WorldWindow.Instance.HideUnlock();
+                        WorldWindow.Instance.RefreshList();
                     } 
                     break;
                 case WorldState.Unlock:

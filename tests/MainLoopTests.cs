@@ -111,8 +111,8 @@ public class MainLoopTests
         const string tap = "click MainWindow/Root/CashPanel/BG; ";
         string output = host.Run(Start + tap + tap + tap + tap + "wait 2.1; " + tap + "screen; " + Cheat + "screen; "
             + "click btnAddCash; click BG/btnClose; " + Cheat + "click btnCompleteItem; wait 2.1; screen; click Get/btnClose; "
-            + Cheat + "click btnUnlockWorld; wait 1.1; screen");
-        string slow = Screen(output, 1), open = Screen(output, 2), packet = Screen(output, 3), map = Screen(output, 4);
+            + Cheat + "click btnUnlockWorld; wait 1.1; screen; click World_2/imgIcon; screen");
+        string slow = Screen(output, 1), open = Screen(output, 2), packet = Screen(output, 3), map = Screen(output, 4), unlocked = Screen(output, 5);
         Assert.DoesNotContain("CheatWindow", slow);
         foreach (string button in new[] { "btnClose", "btnAddCash", "btnCompleteItem", "btnUnlockWorld" })
         {
@@ -123,6 +123,9 @@ public class MainLoopTests
         Assert.Contains("[button] UIRootTwoD/Canvas/HBRewardWindow/Get/btnClose", packet);
         Assert.DoesNotContain("CheatWindow", map);
         Assert.Contains("World_2/imgIcon/imgUnlock/txt: Unlock", map);
+        // Unlocked from its own tile: the whole map shows it, with world 3 next.
+        Assert.Equal("16/s", Line(unlocked, "World_2/Income/txtIncome"));
+        Assert.Contains("World_3/NextTip/txt: Next", unlocked);
         Assert.Equal(("1", "3"), (host.Saved("CurGrade"), host.Saved("ItemLv_1")));
     }
 }

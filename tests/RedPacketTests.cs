@@ -286,6 +286,22 @@ public class RedPacketGameTests : IClassFixture<GameInProcess>
     }
 
     [Fact]
+    public void ATapCoinWaitsWhereItSettledAndATapFliesItToItsTarget()
+    {
+        int landed = 0;
+        Vector3 target = new Vector3(0, 2, 0);
+        HBFlyCtrl.Instance.ShowFlyEffect(1f, Vector3.zero, target, 1, false, false, () => landed++);
+        Transform coin = UIRootTwoD.Instance.modalCanvas.transform.Cast<Transform>().Last();
+        Player.Run(1);
+        Assert.Equal(0, landed);
+        coin.Find("et").GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        Player.Run(1);
+        Assert.Equal(1, landed);
+        Assert.Equal(target, coin.position);
+        Assert.False(coin.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void WheelStopsOnThePrizeSpinMgrDrew()
     {
         TextWriter console = Console.Out;
@@ -335,6 +351,8 @@ public class RedPacketRuleTests
         Assert.Null(hb.curItem);
         Assert.Same(hb.stageItems[0], hb.GetPreStageItem(hb.stageItems[1]));
         Assert.Null(hb.GetPreStageItem(hb.stageItems[0]));
+        // No answer from the plugin: no stages.
+        Assert.Empty(HBSDKMgr.Instance.GetStageItemList(""));
     }
 
     [Fact]
