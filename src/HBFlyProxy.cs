@@ -68,15 +68,15 @@ public class HBFlyProxy : MonoBehaviour
 
     private void InitMsg()
     {
-        Util.AddListener(et, EventTriggerType.PointerUp, PointerEnter);
+        Util.AddListener(et, EventTriggerType.PointerUp, PointerUp);
     }
 
     private void ClearMsg()
     {
-        Util.RemoveListener(et, EventTriggerType.PointerUp, PointerEnter);
+        Util.RemoveListener(et, EventTriggerType.PointerUp, PointerUp);
     }
 
-    private void PointerEnter(BaseEventData data)
+    private void PointerUp(BaseEventData data)
     {
         pause = true;
         Collect();

@@ -87,14 +87,14 @@ public class HBPanel : MonoBehaviour
     void SpawnFlyHB(params object[] _objs)
     {
         // The sender must pass exactly, in this order: float change, Vector3 start position, int
-        // fx type, bool isCoin, bool isLight. Any other types make these casts throw.
+        // count, bool auto, bool animSpawn. Any other types make these casts throw.
         float change = (float)_objs[0];
         Vector3 pos = (Vector3)_objs[1];
-        int fxType = (int)_objs[2];
-        bool isCoin = (bool)_objs[3];
-        bool isLight = (bool)_objs[4];
+        int count = (int)_objs[2];
+        bool auto = (bool)_objs[3];
+        bool animSpawn = (bool)_objs[4];
         // The effect flies toward the progress fill, so the reward lands visually on the bar.
-        SingletonMonoBehavior<HBFlyCtrl>.Instance.ShowFlyEffect(change, pos, imgFill.transform.position, fxType, isCoin, isLight, null);
+        SingletonMonoBehavior<HBFlyCtrl>.Instance.ShowFlyEffect(change, pos, imgFill.transform.position, count, auto, animSpawn, null);
     }
 
     void RefreshUser(params object[] objs)

@@ -77,9 +77,9 @@ public class ItemsCtrl : SingletonMonoBehavior<ItemsCtrl>
                 Transform piece = GetPiece(pieceID, null);
                 if (piece != null)
                 {
-                    float yplay = 1e-3F;
+                    float change = 1e-3F;
                     Vector3 pos = Singleton<ToolMgr>.Instance.WorldPosToUI(piece.position);
-                    Send.SendMsg(SendType.SpawnFlyHB, yplay, pos, 1, true, false);
+                    Send.SendMsg(SendType.SpawnFlyHB, change, pos, 1, true, false);
                 }
             }
         }

@@ -27,15 +27,15 @@ public class RefItems : RefBase {
     /// <summary>
     /// Returns null and logs an error when the key is absent, so callers must handle null.
     /// </summary>
-    public static RefItems GetRef(int taskId) {
+    public static RefItems GetRef(int index) {
         RefItems current = null;
-        if (cacheMap.TryGetValue(taskId, out current))
+        if (cacheMap.TryGetValue(index, out current))
         {
             return current;
         }
         
         if (current == null) {
-            Debug.LogError("error RefItems key:" + taskId);
+            Debug.LogError("error RefItems key:" + index);
         }
         return current;
     }

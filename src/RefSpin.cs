@@ -29,15 +29,15 @@ public class RefSpin : RefBase {
     /// <summary>
     /// Looks up by Index; a missing key logs an error and returns null, so callers must check.
     /// </summary>
-    public static RefSpin GetRef(int day) {
+    public static RefSpin GetRef(int index) {
         RefSpin current = null;
-        if (cacheMap.TryGetValue(day, out current))
+        if (cacheMap.TryGetValue(index, out current))
         {
             return current;
         }
         
         if (current == null) {
-            Debug.LogError("error RefSpin key:" + day);
+            Debug.LogError("error RefSpin key:" + index);
         }
         return current;
     }

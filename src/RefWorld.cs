@@ -27,15 +27,15 @@ public class RefWorld : RefBase {
     /// <summary>
     /// A missing key logs an error and returns null, so callers must handle null.
     /// </summary>
-    public static RefWorld GetRef(int day) {
+    public static RefWorld GetRef(int index) {
         RefWorld current = null;
-        if (cacheMap.TryGetValue(day, out current))
+        if (cacheMap.TryGetValue(index, out current))
         {
             return current;
         }
         
         if (current == null) {
-            Debug.LogError("error RefWorld key:" + day);
+            Debug.LogError("error RefWorld key:" + index);
         }
         return current;
     }
