@@ -210,25 +210,25 @@ public class AntGroup
         switch (_state)
         {
             case AntState.Idle:
-                time = 5F * 0.1F;
+                time = 0.5f;
                 break;
             case AntState.OutHole:
-                time = 15F * 0.1F;
+                time = 1.5f;
                 break;
             case AntState.Walk:
-                time = 35F * 0.1F;
+                time = 3.5f;
                 break;
             case AntState.Loading:
-                time = 35F * 0.1F;
+                time = 3.5f;
                 break;
             case AntState.SeekItems:
-                time = 10F * 0.1F;
+                time = 1f;
                 break;
             case AntState.Back:
-                time = 35F * 0.1F;
+                time = 3.5f;
                 break;
             case AntState.IntoHole:
-                time = 15F * 0.1F;
+                time = 1.5f;
                 break;
         }
 

@@ -28,7 +28,7 @@ public class HBSDKMgr : Singleton<HBSDKMgr>
         string id = "";
         if (jcRichOX != null)
         {
-            id = (string)jcRichOX.CallStatic<String>("GetDeviceId");
+            id = jcRichOX.CallStatic<String>("GetDeviceId");
         }
         return id;
     }
@@ -248,7 +248,7 @@ public class HBSDKMgr : Singleton<HBSDKMgr>
         string listJson = "";
         if (jcStageStrategy != null)
         {
-            listJson = (string)jcStageStrategy.CallStatic<string>("GetListJson");
+            listJson = jcStageStrategy.CallStatic<string>("GetListJson");
         }
         return listJson;
     }

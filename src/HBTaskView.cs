@@ -42,7 +42,7 @@ public class HBTaskView
             int value = info.CurValue;
             int maxValue = info.GetMax();
             // A Condition of 0 makes this divide by zero, giving a fill of infinity or NaN.
-            imgFill.fillAmount = (float)value / (float)maxValue;
+            imgFill.fillAmount = (float)value / maxValue;
             txtFill.text = value + "/" + maxValue;
             btnGet.gameObject.SetActive(!info.HasGetReward);
         }

@@ -95,7 +95,7 @@ public class RealizationWindow : BaseWindowWrapper<RealizationWindow>
         // surplus rows are hidden.
         for (int i = 0; i < items.Count; i++)
         {
-            HBRealizationView view = null; ;
+            HBRealizationView view = null;
             if (viewList.Count > i)
             {
                 view = viewList[i];

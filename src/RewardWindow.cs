@@ -99,7 +99,7 @@ public class RewardWindow : BaseWindowWrapper<RewardWindow>
     {
         // reward is recomputed on every open. Collect pays this stored value times mul, so what is
         // shown matches what is paid as long as rewardType is not changed in between.
-        reward = GetReward(); ;
+        reward = GetReward();
         txtBaseReward.text = AcNumMgr.ACNum(reward);
         // The ad button shows triple the base, e.g. a base of 1200 shows 3600.
         txtAdReward.text = AcNumMgr.ACNum(reward * 3);

@@ -51,7 +51,7 @@ public class WorldCtrl : SingletonMonoBehavior<WorldCtrl>
         if (!worldDic.ContainsKey(worldID))
         {
             // Pool entry names follow the ID, for example world 3 gives "World_3".
-            worldDic.Add(worldID, SingletonMonoBehavior<ObjPool>.Instance.GetGO(string.Format(@"World"), string.Format(@"World_{0}", worldID), transform, true));
+            worldDic.Add(worldID, SingletonMonoBehavior<ObjPool>.Instance.GetGO(@"World", string.Format(@"World_{0}", worldID), transform, true));
         }
 
         if (worldDic.ContainsKey(worldID))
