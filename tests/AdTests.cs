@@ -10,7 +10,7 @@ using VelneDor.Platforms.iOS;
 using Xunit;
 
 /// <summary>
-/// Issue 6: ads end to end, driven through the host as a player would.
+/// Ads end to end, driven through the host as a player would.
 /// </summary>
 public class AdJobTests
 {

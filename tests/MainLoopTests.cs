@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the main loop as a player meets it (ants, items, upgrades, worlds, the cheat), through the host.
+/// The main loop as a player meets it (ants, items, upgrades, worlds, the cheat), through the host.
 /// </summary>
 public class MainLoopTests
 {
@@ -131,7 +131,7 @@ public class MainLoopTests
 }
 
 /// <summary>
-/// Issue 5: the rules the main loop rests on, and the two views nothing in the game uses, called in this process.
+/// The rules the main loop rests on, and the two views nothing in the game uses, called in this process.
 /// </summary>
 [Collection(InProcess.Name)]
 public class MainLoopRuleTests

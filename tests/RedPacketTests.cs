@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 7: red packets (stages and missions, the HB panel, the VIP ant, tasks, the lucky wheel, withdrawals).
+/// Red packets (stages and missions, the HB panel, the VIP ant, tasks, the lucky wheel, withdrawals).
 /// </summary>
 public class RedPacketTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3: the rules the framework and manager classes carry, called in this process.
+/// The rules the framework and manager classes carry, called in this process.
 /// </summary>
 [Collection(InProcess.Name)]
 public class RuleTests

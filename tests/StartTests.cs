@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the start, the privacy consent, the login, the settings.
+/// The start, the privacy consent, the login, the settings.
 /// </summary>
 public class StartTests
 {

@@ -1,4 +1,4 @@
-// Stand-in for the VelneDor ad SDK (VelneDor.Platforms.iOS): the iOS classes the first commit lacks. The classes
+// Stand-in for the VelneDor ad SDK (VelneDor.Platforms.iOS): the iOS classes src does not hold. The classes
 // Externs imports with `using static` carry only their native callback delegates; the small readers wrap native
 // records through Externs; Utils turns Api settings into native objects.
 using System;
